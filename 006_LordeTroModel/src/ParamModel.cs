@@ -1,0 +1,6 @@
+namespace LordeTro.Model
+{
+   class ParamModel
+   {
+   }
+}
