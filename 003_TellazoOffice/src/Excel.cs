@@ -285,7 +285,7 @@ namespace Tellazo.Office
                         {
                             // Formula cells give their cached result; other cells fall back to
                             // their string value.
-                            string txt = cel.ValueCached;
+                            string txt = cel.HasFormula ? cel.CachedValue?.ToString() : null;
                             if (txt == null)
                             {
                                 txt = cel.GetString();

@@ -96,6 +96,7 @@ namespace Tellazo.Office
                 // Ids are AltChunkId1, AltChunkId2 and so on. They must be unique among the part's
                 // relationships, which assumes the cover document has none with these names.
                 int id = 1;
+                OpenXmlElement anchor = null;
                 foreach (var ms in _listMS)
                 {
                     string altChunkId = string.Format("AltChunkId{0}", id++);
@@ -104,11 +105,10 @@ namespace Tellazo.Office
                     chunk.FeedData(ms);
                     AltChunk altChunk = new AltChunk();
                     altChunk.Id = altChunkId;
-                    // Each chunk goes after the current last body paragraph, and earlier chunks
-                    // are altChunk elements, not paragraphs. So with two chunks, the second is
-                    // inserted before the first, and filled copies end up in reverse order. An
-                    // empty body makes Last() throw.
-                    part.Document.Body.InsertAfter<AltChunk>(altChunk, part.Document.Body.Elements<Paragraph>().Last());
+                    // The first chunk goes after the last body paragraph and each later one after
+                    // the chunk before it, so filled copies keep call order. An empty body makes
+                    // Last() throw.
+                    anchor = part.Document.Body.InsertAfter<AltChunk>(altChunk, anchor ?? part.Document.Body.Elements<Paragraph>().Last());
                 }
                 part.Document.Save();
             }

@@ -420,7 +420,7 @@ namespace AutoConfigTool
 			DataRow dataRow = this._records[id];
 			// The third octet is the combo box index, 0 or 1, and the load handler sets it to 1.
 			// Index 1 with ip0 103 gives 192.168.1.103.
-			string text = string.Format("192.168.{0}.{1}", this.comboBoxIP0.SelectedIndex, ip0);
+			string text = string.Format(Settings.Default.AutoIPFormat, this.comboBoxIP0.SelectedIndex, ip0);
 			// The MAC is built from the host byte and a random byte from 0 to 249. For example,
 			// ip0 103 and random 17 give 00:C0:A8:00:67:11, so devices in one batch differ in the
 			// fifth byte.
@@ -804,11 +804,8 @@ namespace AutoConfigTool
 					// After the restart, the device is looked up by the new ID written in
 					// SetBaseParam.
 					string text = row["DevID"].ToString();
-					if (this.checkRestart(text, s.wait_second, row))
-					{
-						step += 1;
-					}
-					if (this.checkRestart(id, s.wait_second, row))
+					// Either the new or the old ID being found again ends the wait, once.
+					if (this.checkRestart(text, s.wait_second, row) || this.checkRestart(id, s.wait_second, row))
 					{
 						step += 1;
 					}

@@ -20,6 +20,7 @@ namespace AutoConfigTool
         private void DeviceListView_Load(object sender, EventArgs e)
         {
             // The device list control starts when the view loads.
+            deviceList.AutoIPFormat = AutoConfigTool.Properties.Settings.Default.AutoIPFormat;
             deviceList.Start();
         }
         /// <summary>

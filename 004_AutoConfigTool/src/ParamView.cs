@@ -567,7 +567,7 @@ namespace AutoConfigTool
         private void button1_Click(object sender, EventArgs e)
         {
             _tftpServer.RootPath = "D:";
-            _tftpServer.EndPoint = new IPEndPoint(IPAddress.Parse("192.168.0.152"), 69);
+            _tftpServer.EndPoint = new IPEndPoint(IPAddress.Parse(Settings.Default.TftpAddress), 69);
             _tftpServer.Start();
         }
 
@@ -575,7 +575,7 @@ namespace AutoConfigTool
         {
             // Each reply is sent only after its prompt arrives. The tftp fetch is given a wait of
             // 10 instead of 3, and its output is shown in textBox2.
-            QVTelnet telnet = new QVTelnet("192.168.0.151");
+            QVTelnet telnet = new QVTelnet(Settings.Default.TelnetAddress);
             var result = telnet.recvDataWaitWord("login:", 3);
             telnet.sendData("root");
 
@@ -583,7 +583,7 @@ namespace AutoConfigTool
             telnet.sendData("<root-password>");
 
             result = telnet.recvDataWaitWord("#", 3);
-            telnet.sendData("tftp -g -r 1.png 192.168.0.152");
+            telnet.sendData("tftp -g -r 1.png " + Settings.Default.TftpAddress);
             result = telnet.recvDataWaitWord("#", 10);
             textBox2.Text = result;
         }

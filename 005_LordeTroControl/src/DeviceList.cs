@@ -31,6 +31,11 @@ namespace LordeTro.Control
 
         private DeviceSelectionModel _selection;
 
+        /// <summary>
+        /// Address format of the unified IP assignment: {0} the chosen octet, {1} the host part.
+        /// </summary>
+        public string AutoIPFormat { get; set; } = "192.168.{0}.{1}";
+
         public DeviceSelectionModel Selection
         {
             set { _selection = value; }
@@ -109,7 +114,7 @@ namespace LordeTro.Control
                     { "SN", Resources.SN, "60", "" }, 
                     { "Status", Resources.Status, "40", "" },
                     { "aszDevMDL", Resources.Model, "80", "" },
-                    { "aszIP", Resources.Model, "100", "" },
+                    { "aszIP", Resources.IP, "100", "" },
                     { "aszDevID", Resources.DEVID, "220","" },
                     { "aszMAC", Resources.MAC, "120","" },
                     { "aszMASK", Resources.MASK, "100","" },
@@ -525,7 +530,7 @@ namespace LordeTro.Control
 
         private bool setAutoIP(DataGridViewRow row)
         {
-            string fmtIP = "192.168.{0}.{1}";
+            string fmtIP = AutoIPFormat;
             string hostIP = string.Format(fmtIP, _tempIP, _autoIP++);
             while (QVCommon.IPExists(hostIP))
             {
@@ -540,7 +545,7 @@ namespace LordeTro.Control
             }
 
             // The gateway repeats the third octet as the host part: _tempIP 1 gives 192.168.1.1.
-            string gw = string.Format("192.168.{0}.{1}", _tempIP, _tempIP);
+            string gw = string.Format(fmtIP, _tempIP, _tempIP);
             string mac = row.Cells["aszMAC"].Value.ToString();
             string cmd = string.Format("netconf set -devname eth0 -ipaddr {0} -netmask 255.255.255.0 -gateway {1} -hwaddr {2}", hostIP, gw, mac);
 

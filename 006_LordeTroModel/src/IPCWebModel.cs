@@ -18,7 +18,7 @@ namespace LordeTro.Model
       public static void SetPassword(string pwd)
       {
          byte[] bytes = System.Text.Encoding.UTF8.GetBytes(pwd);
-         _password = Convert.ToBase64String(bytes);
+         _password = System.Convert.ToBase64String(bytes);
          _password = _password.Replace("=", "%3D");
       }
       public static void SetTime(string ip)
@@ -127,7 +127,7 @@ namespace LordeTro.Model
             string key = subs[0].Trim('\r').Trim();
             string value = subs[1].Trim('\n').Trim('\r').Trim(';').Trim();
             value = value.Trim('"');
-            if (key == "volume")
+            if (key == "var volume")
             {
                return int.Parse(value);
             }
@@ -148,7 +148,7 @@ namespace LordeTro.Model
             string key = subs[0].Trim('\r').Trim();
             string value = subs[1].Trim('\n').Trim('\r').Trim(';').Trim();
             value = value.Trim('"');
-            if (key == "volume")
+            if (key == "var volume")
             {
                return int.Parse(value);
             }
