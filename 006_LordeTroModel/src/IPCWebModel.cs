@@ -31,7 +31,7 @@ namespace LordeTro.Model
          request.Timeout = 1000;
          try
          {
-            WebResponse response = request.GetResponse();
+            request.GetResponse().Close();
          }
          catch (Exception)
          {
@@ -48,7 +48,7 @@ namespace LordeTro.Model
          request.Timeout = 1000;
          try
          {
-            WebResponse response = request.GetResponse();
+            request.GetResponse().Close();
          }
          catch (Exception)
          {
@@ -66,7 +66,7 @@ namespace LordeTro.Model
          request.Timeout = 1000;
          try
          {
-            WebResponse response = request.GetResponse();
+            request.GetResponse().Close();
          }
          catch (Exception)
          {
@@ -83,7 +83,7 @@ namespace LordeTro.Model
          request.Timeout = 1000;
          try
          {
-            WebResponse response = request.GetResponse();
+            request.GetResponse().Close();
          }
          catch (Exception)
          {
