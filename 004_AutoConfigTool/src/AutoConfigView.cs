@@ -746,7 +746,7 @@ namespace AutoConfigTool
 			httpWebRequest.Timeout = 1000;
 			try
 			{
-				httpWebRequest.GetResponse();
+				httpWebRequest.GetResponse().Close();
 			}
 			catch (Exception)
 			{

@@ -240,7 +240,7 @@ namespace LordeTro.Control
 
             try
             {
-                webReq.GetResponse();
+                webReq.GetResponse().Close();
             }
             catch (Exception)
             {
@@ -260,7 +260,7 @@ namespace LordeTro.Control
 
             try
             {
-                webReq.GetResponse();
+                webReq.GetResponse().Close();
             }
             catch (Exception)
             {
@@ -469,7 +469,7 @@ namespace LordeTro.Control
 
             try
             {
-                webReq.GetResponse();
+                webReq.GetResponse().Close();
             }
             catch (Exception)
             {
