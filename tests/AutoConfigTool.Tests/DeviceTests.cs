@@ -121,10 +121,10 @@ namespace AutoConfigTool.Tests
         {
             IPCWebModel.SetUserName("admin");
             IPCWebModel.SetPassword("admin");
-            IPCWebModel.SetAudioInVolume("127.0.0.34", 7);
-            IPCWebModel.SetAudioOutVolume("127.0.0.34", 3);
-            Assert.Equal(7, IPCWebModel.GetAudioInVolume("127.0.0.34"));
-            Assert.Equal(3, IPCWebModel.GetAudioOutVolume("127.0.0.34"));
+            IPCWebModel.SetAudioInVolume("127.0.0.37", 7);
+            IPCWebModel.SetAudioOutVolume("127.0.0.37", 3);
+            Assert.Equal(7, IPCWebModel.GetAudioInVolume("127.0.0.37"));
+            Assert.Equal(3, IPCWebModel.GetAudioOutVolume("127.0.0.37"));
             Assert.Contains("-checkname=admin&-checkpasswd=YWRtaW4%3D", Lab.Log);
         }
 

@@ -32,10 +32,17 @@ namespace AutoConfigTool.Tests
                 "T-IPC-1,127.0.0.31,QV_IPC,00:11:22:33:44:01,255.255.255.0,127.0.0.1,V1,cam1",
                 "T-IPC-2,127.0.0.32,QV_IPC,00:11:22:33:44:02,255.255.255.0,127.0.0.1,V1,cam2",
                 "T-IPC-3,127.0.0.33,QV_IPC,00:11:22:33:44:03,255.255.255.0,127.0.0.1,V1,cam3",
+                "T-IPC-4,127.0.0.34,QV_IPC,00:11:22:33:44:04,255.255.255.0,127.0.0.1,V1,cam4",
                 "T-NVR-1,127.0.0.41,QV_NVR,00:11:22:33:44:11,255.255.255.0,127.0.0.1,V3,nvr1",
             });
             Environment.SetEnvironmentVariable("QV_DEVICES", Path.Combine(Folder, "devices.txt"));
             Environment.CurrentDirectory = Folder;
+            // The program's fixed addresses, pointed at this machine.
+            var settings = (System.Configuration.ApplicationSettingsBase)typeof(MainForm).Assembly
+                .GetType("AutoConfigTool.Properties.Settings").GetProperty("Default").GetValue(null);
+            settings["TftpAddress"] = "127.0.0.152";
+            settings["TelnetAddress"] = "127.0.0.151";
+            settings["AutoIPFormat"] = "127.0.{0}.{1}";
             new DeviceStandIn.DeviceServer(TextWriter.Synchronized(DeviceLog)).Start();
             MessageEvent.Received += (sender, type, msg) => { lock (Messages) Messages.Add(msg); };
         }
