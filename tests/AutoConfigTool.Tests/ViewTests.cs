@@ -54,6 +54,12 @@ namespace AutoConfigTool.Tests
             Lab.Call(list, "全部选中ToolStripMenuItem_Click", null, EventArgs.Empty);
             Assert.True(row(grid, "T-IPC-1").Selected);
             Assert.False(row(grid, "T-NVR-1").Selected);
+
+            // The menu's clear and search empty the bound list and fill it again.
+            App.Main.DeviceListView.ClearSearch();
+            Assert.Equal(0, grid.Rows.Count);
+            App.Main.DeviceListView.StartSearch();
+            Assert.Equal("127.0.0.41", row(deviceGrid(), "T-NVR-1").Cells["aszIP"].Value);
         }
 
         [Fact]
