@@ -74,7 +74,7 @@ namespace AutoConfigTool.Tests
             string ip = row(grid, "T-IPC-2").Cells["aszIP"].Value.ToString();
             Assert.Contains(ip + " HTTP GET /web/cgi-bin/hi3510/reboot.cgi", Lab.Log);
             Assert.Contains(ip + " HTTP GET /web/cgi-bin/hi3510/sysreset.cgi", Lab.Log);
-            Assert.Equal(ip, App.Main.ParamView == null ? null : Lab.Get<DeviceSelectionModel>(App.Main.ParamView, "_selection").Host);
+            Assert.Equal(ip, Lab.Get<DeviceSelectionModel>(App.Main.ParamView, "_selection").Host);
         }
 
         [Fact]

@@ -24,9 +24,11 @@ namespace AutoConfigTool.Common.Model
         [TypeConverter(typeof(IPModeConverter))]
         public string IPMode
         {
-            get { return new IPModeConverter().GetStandardValues(null)[_ipType].ToString(); }
-            set { _ipType = value == (string)new IPModeConverter().GetStandardValues(null)[1] ? 1 : 0; }
+            get { return (string)_ipModes[_ipType]; }
+            set { _ipType = value == (string)_ipModes[1] ? 1 : 0; }
         }
+
+        private static readonly TypeConverter.StandardValuesCollection _ipModes = new IPModeConverter().GetStandardValues(null);
 
         /// <summary>
         /// Manual DNS servers (1) instead of DNS from DHCP (0).
