@@ -403,9 +403,9 @@ namespace AutoConfigTool
             request.Timeout = 1000;
             try
             {
-                // The response is neither read nor checked, and any exception, including a
-                // timeout, is dropped with no message.
-                var response = request.GetResponse() as HttpWebResponse;
+                // The response is closed unread, and any exception, including a timeout, is
+                // dropped with no message.
+                request.GetResponse().Close();
             }
             catch (Exception ex)
             {

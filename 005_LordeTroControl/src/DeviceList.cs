@@ -338,6 +338,7 @@ namespace LordeTro.Control
                 webResp = (System.Net.HttpWebResponse) webReq.GetResponse();
                 reader = new System.IO.StreamReader(webResp.GetResponseStream());
                 res = reader.ReadToEnd();
+                webResp.Close();
                 return res;
             }
             catch (Exception)

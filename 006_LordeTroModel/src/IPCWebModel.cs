@@ -104,6 +104,7 @@ namespace LordeTro.Model
             respond = (HttpWebResponse)request.GetResponse();
             myReader = new StreamReader(respond.GetResponseStream());
             content = myReader.ReadToEnd();
+            respond.Close();
             MessageEvent.Message(null, "WebResponse:" + content);
             return content;
          }

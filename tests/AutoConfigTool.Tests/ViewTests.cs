@@ -189,10 +189,28 @@ namespace AutoConfigTool.Tests
             board.AudioInVolume = 5;
             board.AudioOutVolume = 9;
             Lab.Call(view, "buttonWriteBorad_Click", null, EventArgs.Empty);
-            board.AudioInVolume = board.AudioOutVolume = 0;
-            Lab.Call(view, "buttonReadBoard_Click", null, EventArgs.Empty);
-            Assert.Equal(5, board.AudioInVolume);
-            Assert.Equal(9, board.AudioOutVolume);
+            // Read twice: a read that leaves its response open holds one of the two
+            // connections a camera gets, so the second read's volume-out request times out.
+            for (int read = 0; read < 2; read++)
+            {
+                board.AudioInVolume = board.AudioOutVolume = 0;
+                Lab.Call(view, "buttonReadBoard_Click", null, EventArgs.Empty);
+                Assert.Equal(5, board.AudioInVolume);
+                Assert.Equal(9, board.AudioOutVolume);
+            }
+        }
+
+        [Fact]
+        public void ParamView_writes_the_name_and_then_the_time_to_the_same_camera()
+        {
+            ParamView view = App.Show(App.Main.ParamView);
+            Lab.Get<DeviceSelectionModel>(view, "_selection").Host = "127.0.0.38";
+            Lab.Get<TextBox>(view, "textBoxName").Text = "Gate 1&2";
+            Lab.Call(view, "buttonWriteName_Click", null, EventArgs.Empty);
+            Lab.Call(view, "buttonWriteName_Click", null, EventArgs.Empty);
+            Lab.Call(view, "buttonTime_Click", null, EventArgs.Empty);
+            Assert.Contains("127.0.0.38 HTTP GET /web/cgi-bin/hi3510/param.cgi?cmd=setservername&-ipcname=Gate%201%262", Lab.Log);
+            Assert.Contains("127.0.0.38 HTTP GET /web/cgi-bin/hi3510/param.cgi?cmd=setservertime&-time=", Lab.Log);
         }
 
         static byte[] tftpGet(int port, string name, out int errorCode)
