@@ -351,16 +351,15 @@ namespace Tellazo.Office
             worksheet.Cell("F5").Value = 40000;
             worksheet.Cell("F6").Value = 10000;
             var rngTable = worksheet.Range("B2:F6");
-            // These ranges are relative to B2, so D3:D5 covers column E (dates) and E3:E5 covers
-            // column F (income), rows 4 to 6.
-            var rngDates = rngTable.Range("D3:D5");
-            var rngMoney = rngTable.Range("E3:E5");
+            // Column E (dates) and column F (income), rows 4 to 6.
+            var rngDates = rngTable.Range("E4:E6");
+            var rngMoney = rngTable.Range("F4:F6");
             // Built-in number format 15 is a date format.
             rngDates.Style.NumberFormat.NumberFormatId = 15;
             rngMoney.Style.NumberFormat.Format = "$ #,##0";
 
             // Format the header row B3:F3 of the table
-            var rngHeaders = rngTable.Range("A2:E2");
+            var rngHeaders = rngTable.Range("B3:F3");
             rngHeaders.Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
             rngHeaders.Style.Font.Bold = true;
             rngHeaders.Style.Fill.BackgroundColor = XLColor.Aqua;

@@ -26,27 +26,15 @@ static class LibraryExamples
         Environment.CurrentDirectory = folder;
         Console.WriteLine("folder: " + folder);
 
-        // Excel: the demo workbook, then read back.
-        try
+        // Excel: the demo workbook, its formats read back.
+        Excel.Demo("demo.xlsx");
+        using (var book = new ClosedXML.Excel.XLWorkbook("demo.xlsx"))
         {
-            Excel.Demo("demo.xlsx");
+            var contacts = book.Worksheet("Contacts");
+            Console.WriteLine("Excel.Demo: E4 number format {0}, F4 number format \"{1}\", B3 bold: {2}",
+                contacts.Cell("E4").Style.NumberFormat.NumberFormatId, contacts.Cell("F4").Style.NumberFormat.Format,
+                contacts.Cell("B3").Style.Font.Bold);
         }
-        catch (ArgumentException e)
-        {
-            // Its sub-ranges are written relative to B2; ClosedXML 0.95 reads them as sheet addresses.
-            Console.WriteLine("Excel.Demo: " + e.Message.Split('\n').Last());
-            Excel sheet = new Excel();
-            sheet.AddSheet("Contacts");
-            sheet.SetHeaders(new[] { "FName", "LName" });
-            sheet.SetValues(new[] { "John", "Galt" });
-            sheet.SetValues(new[] { "Hank", "Rearden" });
-            sheet.Save("demo.xlsx");
-        }
-        Excel excel = new Excel();
-        excel.FileName = "demo.xlsx";
-        var table = excel.Read(excel.SheetNames.First(), false);
-        Console.WriteLine("Excel.Demo sheets: {0}; row 3: {1}", string.Join(",", excel.SheetNames),
-            string.Join(" | ", table.Rows[2].ItemArray));
 
         // Word: the demo document, Merge of D:\report1.docx into D:\report.docx, a template fill.
         Word.Demo("D:\\report.docx");

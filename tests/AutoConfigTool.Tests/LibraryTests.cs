@@ -52,6 +52,22 @@ namespace AutoConfigTool.Tests
         }
 
         [Fact]
+        public void Excel_Demo_formats_the_dates_the_income_and_the_header_row_of_its_table()
+        {
+            string file = temp(".xlsx");
+            Excel.Demo(file);
+            using (var book = new ClosedXML.Excel.XLWorkbook(file))
+            {
+                var sheet = book.Worksheet("Contacts");
+                Assert.Equal(15, sheet.Cell("E6").Style.NumberFormat.NumberFormatId);
+                Assert.Equal(0, sheet.Cell("D4").Style.NumberFormat.NumberFormatId);
+                Assert.Equal("$ #,##0", sheet.Cell("F4").Style.NumberFormat.Format);
+                Assert.True(sheet.Cell("F3").Style.Font.Bold);
+                Assert.False(sheet.Cell("B4").Style.Font.Bold);
+            }
+        }
+
+        [Fact]
         public void ExcelImportDialog_fills_its_columns_from_the_sheet_columns_of_the_same_header()
         {
             string file = writeSheet(new[] { "网关", "序号", "其它" }, new[] { "127.0.0.1", "1", "x" });
