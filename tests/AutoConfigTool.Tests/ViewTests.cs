@@ -6,7 +6,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Windows.Forms;
-using CodePlex.JPMikkers.TFTP;
 using LordeTro.Control;
 using LordeTro.Model;
 using WeifenLuo.WinFormsUI.Docking;
@@ -213,13 +212,13 @@ namespace AutoConfigTool.Tests
             Assert.Contains("127.0.0.38 HTTP GET /web/cgi-bin/hi3510/param.cgi?cmd=setservertime&-time=", Lab.Log);
         }
 
-        static byte[] tftpGet(int port, string name, out int errorCode)
+        static byte[] tftpGet(IPEndPoint server, string name, out int errorCode)
         {
             using (UdpClient client = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
             {
                 client.Client.ReceiveTimeout = 3000;
                 byte[] request = new byte[] { 0, 1 }.Concat(System.Text.Encoding.ASCII.GetBytes(name + "\0octet\0")).ToArray();
-                client.Send(request, request.Length, new IPEndPoint(IPAddress.Loopback, port));
+                client.Send(request, request.Length, server);
                 MemoryStream data = new MemoryStream();
                 errorCode = -1;
                 while (true)
@@ -235,17 +234,23 @@ namespace AutoConfigTool.Tests
         }
 
         [Fact]
-        public void TFTP_server_serves_a_file_in_blocks_and_refuses_a_missing_one()
+        public void ParamView_serves_D_over_TFTP_and_has_the_camera_fetch_1_png_over_telnet()
         {
-            string root = Path.Combine(Lab.Folder, "tftp");
-            Directory.CreateDirectory(root);
+            // The program's TFTP root is "D:", a folder of the working folder here.
+            Directory.CreateDirectory(Path.Combine(Lab.Folder, "D:"));
             byte[] content = Enumerable.Range(0, 1300).Select(i => (byte)i).ToArray();
-            File.WriteAllBytes(Path.Combine(root, "1.png"), content);
-            new TFTPServer { RootPath = root, EndPoint = new IPEndPoint(IPAddress.Loopback, 6969) }.Start();
+            File.WriteAllBytes(Path.Combine(Lab.Folder, "D:", "1.png"), content);
+            ParamView view = App.Show(App.Main.ParamView);
+            Lab.Call(view, "button1_Click", null, EventArgs.Empty);
+            IPEndPoint server = new IPEndPoint(IPAddress.Parse("127.0.0.152"), 69);
             int error;
-            Assert.Equal(content, tftpGet(6969, "1.png", out error));
-            Assert.Null(tftpGet(6969, "none.png", out error));
+            Assert.Equal(content, tftpGet(server, "1.png", out error));
+            Assert.Null(tftpGet(server, "none.png", out error));
             Assert.Equal(1, error);
+
+            Lab.Call(view, "button2_Click", null, EventArgs.Empty);
+            Assert.Contains("127.0.0.151 TELNET tftp -g -r 1.png 127.0.0.152", Lab.Log);
+            Assert.Contains("tftp -g -r 1.png 127.0.0.152", Lab.Get<TextBox>(view, "textBox2").Text);
         }
 
         [AutoConfigTool.GlobalizedObject("AutoConfigTool.Properties.Resources")]
