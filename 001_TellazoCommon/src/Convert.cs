@@ -154,7 +154,7 @@ namespace Tellazo.Common
                     {
                         // A later value must convert to the column type fixed by the first row, or
                         // the assignment throws.
-                        dr[pa.Key] = pa.Value;
+                        dr[pa.Key] = pa.Value ?? DBNull.Value;
                     }
                 }
                 dt.Rows.Add(dr);
@@ -191,7 +191,8 @@ namespace Tellazo.Common
                 var dr = dt.NewRow();
                 foreach (var propInfo in type.GetProperties()) 
                 {
-                    dr[propInfo.Name] = propInfo.GetValue(item, null);
+                    // A null value is stored as DBNull, which a DataRow takes in any column.
+                    dr[propInfo.Name] = propInfo.GetValue(item, null) ?? DBNull.Value;
                 }
 
                 dt.Rows.Add(dr);

@@ -181,6 +181,11 @@ namespace AutoConfigTool.Tests
             Assert.Equal(3, back.N);
             Assert.Null(back.Field);
             Assert.Equal("c", TConvert.ToDataTable(new[] { back }).Rows[0]["Text"]);
+
+            // A later null in a column typed int by the first row is stored as DBNull.
+            rows = new List<Dictionary<string, object>> { new Dictionary<string, object> { { "N", 1 } }, new Dictionary<string, object> { { "N", null } } };
+            Assert.Equal(DBNull.Value, TConvert.ToDataTable(rows).Rows[1]["N"]);
+            Assert.Equal(DBNull.Value, TConvert.ToDataTable(new[] { new { N = (int?)1 }, new { N = (int?)null } }).Rows[1]["N"]);
         }
     }
 }
