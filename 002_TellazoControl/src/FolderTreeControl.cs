@@ -74,7 +74,7 @@ namespace Tellazo.Control
 		public string ReplaceRootPath(string newRoot,string path)
 		{
 			string fn = path, root = RootPath();
-			if (path.StartsWith(root))
+			if (path.StartsWith(root) && (path.Length == root.Length || path[root.Length] == Path.DirectorySeparatorChar || root.EndsWith(Path.DirectorySeparatorChar.ToString())))
 			{
 				fn = newRoot + path.Substring(root.Length, path.Length - root.Length);
 			}
@@ -83,6 +83,8 @@ namespace Tellazo.Control
 
 		private void btnSelect_Click(object sender, EventArgs e)
 		{
+			// A scan still running is left to finish; the click starts no second one.
+			if (_thread != null && _thread.IsAlive) return;
 			if (this.folderBrowser.ShowDialog() == DialogResult.OK)
 			{
 				tbFolder.Text = this.folderBrowser.SelectedPath;
@@ -96,9 +98,12 @@ namespace Tellazo.Control
 		}
 		void loadFolder()
 		{
-			// BeginScan and EndScan are raised on the worker thread.
+			// BeginScan and EndScan are raised on the worker thread. Each scan starts from an empty
+			// result, and the path is read on the UI thread.
+			hashTable.Clear();
+			folder_count = 0;
 			if (_beginHandler != null) _beginHandler(this);
-			loadFolder(new DirectoryInfo(tbFolder.Text), tvFolder.Nodes);
+			loadFolder(new DirectoryInfo((string)this.Invoke(new Func<string>(() => tbFolder.Text))), tvFolder.Nodes);
 			if (_endHandler != null) _endHandler(this);
 		}
 
@@ -156,7 +161,10 @@ namespace Tellazo.Control
 			}
 			bool child = false;
 			int iconIndex = 8;
-			foreach (DirectoryInfo di in dinfo.GetDirectories())
+			DirectoryInfo[] dirs;
+			// A folder that cannot be read is kept as one without subfolders.
+			try { dirs = dinfo.GetDirectories(); } catch (UnauthorizedAccessException) { dirs = new DirectoryInfo[0]; }
+			foreach (DirectoryInfo di in dirs)
 			{
 				TreeNode node = new TreeNode(di.Name);
 				// The child inherits the parent's Tag before the handler sees it.
@@ -221,6 +229,7 @@ namespace Tellazo.Control
 
 		private void item_Click(object sender, EventArgs e)
 		{
+			if (_thread != null && _thread.IsAlive) return;
 			ToolStripItem item = (ToolStripItem)sender;
 			tbFolder.Text = item.Text;
 			if (tbFolder.Text == "") return ;

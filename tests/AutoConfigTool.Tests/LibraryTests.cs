@@ -145,7 +145,8 @@ namespace AutoConfigTool.Tests
                 Directory.CreateDirectory(Path.Combine(root, dir));
             FolderTreeControl tree = new FolderTreeControl();
             bool ended = false;
-            tree.FolderDeal += (info, parent) => info.Name.StartsWith("match") ? 0 : 1;
+            var gate = new System.Threading.ManualResetEvent(true);
+            tree.FolderDeal += (info, parent) => { gate.WaitOne(); return info.Name.StartsWith("match") ? 0 : 1; };
             tree.EndScan += sender => { ended = true; return 0; };
             Form form = Lab.Host(tree);
             tree.AddCommonPath(root);
@@ -156,6 +157,17 @@ namespace AutoConfigTool.Tests
             Assert.Equal(2, tree.FolderCount());
             Assert.Equal(new[] { Path.Combine(root, "a", "match1"), Path.Combine(root, "a", "other", "match2") }, tree.Folders());
             Assert.Equal(Path.Combine("E:", "a", "match1"), tree.ReplaceRootPath("E:", Path.Combine(root, "a", "match1")));
+
+            // A second scan starts from an empty result, and a click while it runs starts no other.
+            ended = false;
+            gate.Reset();
+            tree.Controls.OfType<Button>().First().ContextMenuStrip.Items[0].PerformClick();
+            tree.Controls.OfType<Button>().First().ContextMenuStrip.Items[0].PerformClick();
+            gate.Set();
+            Assert.True(Lab.Pump(() => ended));
+            Lab.Pump(() => false, 300);
+            Assert.Equal(2, tree.FolderCount());
+            Assert.Equal(2, tree.Folders().Count);
             form.Close();
         }
 
