@@ -67,10 +67,13 @@ namespace Tellazo.Office
         }
         public void AddSheet(string name, DataGridView grid)
         {
-            // If the sheet already exists, only the grid rows are appended, without headers. _row
-            // still holds the last sheet's position, so it is only correct when continuing that
-            // same sheet.
-            if (!_workbook.Worksheets.TryGetWorksheet(name, out _sheet))
+            // If the sheet already exists, only the grid rows are appended, without headers, under
+            // its last used row.
+            if (_workbook.Worksheets.TryGetWorksheet(name, out _sheet))
+            {
+                _row = _sheet.LastRowUsed().RowNumber() + 1;
+            }
+            else
             {
                 _sheet = _workbook.Worksheets.Add(name);
                 _sheetName = name;
@@ -100,6 +103,8 @@ namespace Tellazo.Office
             {
                 for (int i = 0; i < grid.RowCount; i++)
                 {
+                    // The new-row placeholder of an editable grid holds no data.
+                    if (grid.Rows[i].IsNewRow) continue;
                     List<string> lst = new List<string>();
                     for (int j = 0; j < grid.Columns.Count; j++)
                     {
@@ -241,20 +246,23 @@ namespace Tellazo.Office
             _sheet = _workbook.Worksheet(sheetName);
             _table = new DataTable();
             IXLRow row1 = _sheet.Row(1);
+            // Row 1 is taken from column A to its last used cell, so an empty cell keeps its
+            // column and the table's columns match the sheet's column numbers.
+            IXLCells cells1 = row1.Cells(1, row1.LastCellUsed(XLCellsUsedOptions.All)?.Address.ColumnNumber ?? 1);
             if (firstName)
             {
-                foreach (var item in row1.Cells())
+                foreach (var item in cells1)
                 {
-                    // Header text becomes a column name, so two identical or empty headers make
-                    // Columns.Add throw.
-                    _table.Columns.Add(item.GetString());
+                    // Header text becomes a column name; an empty or repeated header gets a
+                    // generated name (Column1, Column2 and so on).
+                    _table.Columns.Add(_table.Columns.Contains(item.GetString()) ? "" : item.GetString());
                     _columnCount++;
                 }
             }
             else
             {
                 int xh = 0;
-                foreach (var item in row1.Cells())
+                foreach (var item in cells1)
                 {
                     // Without a header row, columns are named F0, F1 and so on, and row 1 is read
                     // as data.
@@ -279,7 +287,7 @@ namespace Tellazo.Office
                     foreach (var cel in row.Cells())
                     {
                         col = cel.Address.ColumnNumber;
-                        // Column count comes from the used cells of row 1; cells beyond it in
+                        // Column count runs to the last used cell of row 1; cells beyond it in
                         // later rows are dropped.
                         if (col <= _columnCount)
                         {
@@ -315,9 +323,15 @@ namespace Tellazo.Office
             string sql = string.Format(" SELECT * FROM [{0}$]", (sheetName ?? "").Replace("]", ""));
             OleDbDataAdapter oda = new OleDbDataAdapter(sql, _connection);
             DataSet ds = new DataSet();
-            oda.Fill(ds, "table");
-            _table = ds.Tables[0];
-            _connection.Close();
+            try
+            {
+                oda.Fill(ds, "table");
+                _table = ds.Tables[0];
+            }
+            finally
+            {
+                _connection.Close();
+            }
         }
 
         /// <summary>

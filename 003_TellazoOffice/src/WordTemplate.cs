@@ -69,6 +69,8 @@ namespace Tellazo.Office
             SearchSdtRun(document);
             SetContext(part, obj);
             document.Save();
+            // Closing the package writes it into ms; the stream itself stays open.
+            doc.Close();
             // Rewinds the stream so that FeedData in Write reads it from the start.
             ms.Position = 0;
             _listMS.Add(ms);
@@ -174,10 +176,10 @@ namespace Tellazo.Office
                 if (pInfo != null)
                 {
                     var text = item.Value as Text;
-                    if (text != null)
+                    // A property that is null, like a tag with no matching property, leaves the
+                    // template's text unchanged.
+                    if (text != null && pInfo.GetValue(context, null) != null)
                     {
-                        // A property that is null throws here, and a tag with no matching property
-                        // is left untouched.
                         text.Text = pInfo.GetValue(context, null).ToString();
                     }
                     Drawing draw = item.Value as Drawing;
@@ -322,9 +324,9 @@ namespace Tellazo.Office
             DocumentFormat.OpenXml.Wordprocessing.Tag tag = GetTag(sdt);
             SdtContentRun content = sdt.SdtContentRun;
             Run runText = content.Elements<Run>().FirstOrDefault();
-            // Takes the second child of the first run, which assumes that run holds run properties
-            // followed by a Text or Drawing. A control with no tag or no run throws here.
-            _contextControls[tag.Val.Value] = runText.ElementAt(1);
+            // Takes the child after the run properties, or the first child of a run without them,
+            // which assumes a Text or Drawing there. A control with no tag or no run throws here.
+            _contextControls[tag.Val.Value] = runText.ElementAt(runText.RunProperties == null ? 0 : 1);
         }
         DocumentFormat.OpenXml.Wordprocessing.Tag GetTag(SdtElement element)
         {

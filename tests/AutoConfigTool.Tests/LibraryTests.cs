@@ -49,6 +49,22 @@ namespace AutoConfigTool.Tests
             Assert.Equal(new[] { "F0", "F1" }, table.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
             Assert.Equal(3, table.Rows.Count);
             Assert.Equal("Name", table.Rows[0]["F0"]);
+
+            // A header row that starts after column A and repeats a header keeps each value under
+            // its own header.
+            file = temp(".xlsx");
+            using (var book = new ClosedXML.Excel.XLWorkbook())
+            {
+                var sheet = book.AddWorksheet("Sheet1");
+                sheet.Cell("B1").Value = "Name"; sheet.Cell("C1").Value = "IP"; sheet.Cell("D1").Value = "IP";
+                sheet.Cell("B2").Value = "cam1"; sheet.Cell("C2").Value = "127.0.0.31"; sheet.Cell("D2").Value = "x";
+                book.SaveAs(file);
+            }
+            reader.FileName = file;
+            table = reader.Read("Sheet1");
+            Assert.Equal(4, table.Columns.Count);
+            Assert.Equal("cam1", table.Rows[0]["Name"]);
+            Assert.Equal("127.0.0.31", table.Rows[0]["IP"]);
         }
 
         [Fact]
@@ -122,7 +138,8 @@ namespace AutoConfigTool.Tests
             WordTemplate word = new WordTemplate();
             word.ReadTemplate(template());
             word.SetContext(new Dictionary<string, object> { { "Name", "first" }, { "Meters", 12345 }, { "Value", 12.345f } });
-            word.SetContext(new Record { Name = "second", Meters = "5", Value = "v" });
+            // A null property keeps the template's text.
+            word.SetContext(new Record { Name = "second", Meters = "5" });
             string result = temp(".docx");
             word.Write(result, cover);
 
@@ -133,7 +150,7 @@ namespace AutoConfigTool.Tests
                 Assert.Equal(new[] { "AltChunkId1", "AltChunkId2" }, ids);
                 // The dictionary path formats Meters as a chainage and floats with one decimal.
                 Assert.Equal("first|K12+345|12.3", chunkText(part, ids[0]));
-                Assert.Equal("second|5|v", chunkText(part, ids[1]));
+                Assert.Equal("second|5|?", chunkText(part, ids[1]));
             }
         }
 
