@@ -73,7 +73,7 @@ namespace LordeTro.Control
             int[] noSortCols = {2, 3, 8, 9};
             foreach(int i in noSortCols)
             {
-                dataGridView.Columns[i].SortMode = DataGridViewColumnSortMode.Automatic;
+                dataGridView.Columns[i].SortMode = DataGridViewColumnSortMode.NotSortable;
             }
 
             // Overrides the 10 second interval set in the designer.
@@ -314,16 +314,23 @@ namespace LordeTro.Control
 		/// <returns></returns>
         private string getServerInfo(int index)
         {
-            DataGridViewRow row = dataGridView.Rows[index];
-            string type = row.Cells["aszDevMDL"].Value.ToString();
+            string type = null, strIP = null, state = null;
+            // The row is read on the UI thread, where the timers rebind the grid; a row that is
+            // gone by then is not queried.
+            this.Invoke(new MethodInvoker(() =>
+            {
+                if (index >= dataGridView.Rows.Count) return;
+                DataGridViewRow row = dataGridView.Rows[index];
+                type = row.Cells["aszDevMDL"].Value.ToString();
+                strIP = row.Cells["aszIP"].Value.ToString();
+                state = row.Cells["Status"].Value.ToString();
+            }));
             // Only QV_IPC rows are queried; the empty string means no data to GetInfoThread.
             if (type != "QV_IPC")
             {
                 return string.Empty;
             }
 
-            String strIP = row.Cells["aszIP"].Value.ToString();
-            String state = row.Cells["Status"].Value.ToString();
             String url = string.Format("http://{0}/cgi-bin/hi3510/param.cgi?cmd=getserverinfo", strIP);
 
             System.Net.HttpWebRequest webReq = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(url);
@@ -381,7 +388,8 @@ namespace LordeTro.Control
                         {
                             // Invoke blocks until the delegate has run on the UI thread, so the
                             // captured loop variable i still names this row when the cells are
-                            // written.
+                            // written, unless the list has shrunk meanwhile.
+                            if (i >= dataGridView.Rows.Count) return;
                             DataGridViewRow row = dataGridView.Rows[i];
                             this.parseServerInfo(str, row);
                         };
