@@ -754,6 +754,13 @@ namespace AutoConfigTool
 		}
 		private void sysParamStep(string id, ref AutoConfigView.auto_config_state s, DataRow row)
 		{
+			// A device left without a spreadsheet row, once the rows ran out, gets no system
+			// parameters: its stage ends here.
+			if (!this._params.ContainsKey(id))
+			{
+				this.getNextStep(ref s);
+				return;
+			}
 			AutoConfigView.SysParamStep step = (AutoConfigView.SysParamStep)s.detail_step;
 			switch (step)
 			{

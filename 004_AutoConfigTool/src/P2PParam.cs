@@ -49,9 +49,9 @@ namespace AutoConfigTool
             set { 
                 _id = value;
                 // An unknown ID leaves Password as it was.
-                if (P2PVendor.IDs.ContainsKey(_id))
+                if (P2PVendor.IDs.ContainsKey(ID))
                 {
-                    Password = P2PVendor.IDs[_id];
+                    Password = P2PVendor.IDs[ID];
                 }
             }
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using Tellazo.Common;
@@ -29,7 +30,8 @@ namespace AutoConfigTool
         }
 
         private ConfigParam _param = new ConfigParam();
-        List<ParamItem> _params = new List<ParamItem>();
+        // A BindingList tells the grid when a new click clears and refills it.
+        BindingList<ParamItem> _params = new BindingList<ParamItem>();
 
         private Model.DevIDModel _idModel = new Model.DevIDModel();
         private Model.MacModel _macModel = new Model.MacModel();
@@ -80,7 +82,9 @@ namespace AutoConfigTool
 
         private void buttonGen_Click(object sender, EventArgs e)
         {
-            int maxCount = int.Parse(this.textBoxCount.Text);
+            int maxCount;
+            // A count that is not a number generates nothing.
+            if (!int.TryParse(this.textBoxCount.Text, out maxCount)) return;
 
             string[] vendos = Model.P2PVendor.IDs.Keys.ToArray();
             // Index of the configured ID among the vendor keys, or -1 when it is not there.

@@ -211,13 +211,13 @@ namespace AutoConfigTool
         /// <param name="result"></param>
         void parse_p2p_param(string result)
         {
-            // Only lines with exactly one '=' are used. Keys are compared untrimmed, so a line
-            // ending in '\r' has that '\r' kept in its value.
+            // Only lines with exactly one '=' are used. Keys are compared untrimmed, and a line
+            // ending in '\r' (CRLF replies) has that '\r' dropped.
             string[] lines = result.Split('\n');
 
             foreach (var line in lines)
             {
-                string[] items = line.Split('=');
+                string[] items = line.TrimEnd('\r').Split('=');
                 if (items.Count() != 2)
                 {
                     continue;
@@ -403,12 +403,13 @@ namespace AutoConfigTool
             request.Timeout = 1000;
             try
             {
-                // The response is closed unread, and any exception, including a timeout, is
-                // dropped with no message.
+                // The response is closed unread. Any exception, including a timeout, is shown as
+                // an error message.
                 request.GetResponse().Close();
             }
             catch (Exception ex)
             {
+                MessageEvent.Error(this, ex.Message);
             }
 
         }
@@ -445,8 +446,8 @@ namespace AutoConfigTool
         /// <param name="id"></param>
         private void GenQRCode(string id)
         {
-            // Only the empty string returns early here.
-            if (string.Empty == id)
+            // An empty or unset ID returns early here.
+            if (string.IsNullOrEmpty(id))
             {
                 return;
             }
@@ -474,8 +475,11 @@ namespace AutoConfigTool
 
             // Image.FromFile keeps the file locked until disposed. Copying it into a new Bitmap
             // lets the file be released and rewritten next time.
+            Image old = pictureBox1.Image;
             using (Image image = Image.FromFile(path))
                 pictureBox1.Image = new Bitmap(image);
+            // The image it replaces is released.
+            if (old != null) old.Dispose();
         }
         
 

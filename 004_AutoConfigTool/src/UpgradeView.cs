@@ -100,6 +100,7 @@ namespace AutoConfigTool
                 this._dataTable.Rows.Clear();
             }
             this._records.Clear();
+            this._states.Clear();
         }
 
         private void buttonSelect_Click(object sender, EventArgs e)
@@ -152,7 +153,7 @@ namespace AutoConfigTool
                             return;
                         }
                         // For example, step 524288 of total 2097152 shows "25%(512K/2048K)".
-                        record["Status"] = string.Format("下载数据…{0}%({1}K/{2}K)", step * 100 / total, step / 1024, total / 1024);
+                        record["Status"] = string.Format("下载数据…{0}%({1}K/{2}K)", (long)step * 100 / total, step / 1024, total / 1024);
                         // The row moves to waiting only when step reaches total exactly.
                         if (total == step)
                         {
@@ -188,8 +189,8 @@ namespace AutoConfigTool
                 {
                     // 遍历所有升级过的设备，直到超过 120 秒后开始 find
                     device_info_t device = DeviceInfoModel.Instance.Info(key);
-                    // Once the device has been found more than 5 times, the row is finished. This
-                    // is the only place an entry leaves _states.
+                    // Once the device has been found more than 5 times, the row is finished. Entries
+                    // also leave _states when their row is cleared or removed.
                     if (device.find_count > 5)
                     {
                         if (this.checkBoxRestoreIP.Checked)
@@ -204,7 +205,7 @@ namespace AutoConfigTool
                             QVSearchImport.Modify(key, cmd);
                             // This deletes every Windows ARP entry, so the restored address is
                             // resolved again.
-                            Process.Start("arp.exe", "-d *");
+                            Process.Start("arp.exe", "-d *")?.Dispose();
                             MessageEvent.Message(this, string.Format("恢复网络参数,ID:{0},cmd:{1}", key, cmd));
                         }
                         data["Status"] = "升级完毕！";
@@ -278,6 +279,7 @@ namespace AutoConfigTool
                 DataRow upgradeRow = this._dataTable.Rows[e.RowIndex];
                 // The ID is read before RemoveAt, because a detached row can no longer be read.
                 this._records.Remove(upgradeRow["aszDevID"].ToString());
+                this._states.Remove(upgradeRow["aszDevID"].ToString());
                 this._dataTable.Rows.RemoveAt(e.RowIndex);
             }
         }

@@ -39,7 +39,7 @@ namespace LordeTro.Model
       public string NextID()
       {
          int sn = _sn + _index++;
-         string str = string.Format("{0}{2}",
+         string str = string.Format("{0}{1}{2}",
               _vendor, _strDate, sn.ToString().PadLeft(_sn_length, '0'));
          if(str.Length > 32)
          {

@@ -19,7 +19,7 @@ namespace LordeTro.Model
       {
          byte[] bytes = System.Text.Encoding.UTF8.GetBytes(pwd);
          _password = System.Convert.ToBase64String(bytes);
-         _password = _password.Replace("=", "%3D");
+         _password = _password.Replace("=", "%3D").Replace("+", "%2B").Replace("/", "%2F");
       }
       public static void SetTime(string ip)
       {

@@ -43,6 +43,7 @@ namespace LordeTro.Model
          byte[] buffer = Encoding.ASCII.GetBytes(data);
          int timeout = 120;
          PingReply reply = pingSender.Send(ip, timeout, buffer, options);
+         pingSender.Dispose();
          if (reply.Status == IPStatus.Success)
          {
             return true;
@@ -77,6 +78,8 @@ namespace LordeTro.Model
       {
          LordeTroImport.StopVideoStream(_video_context);
          _video_context = IntPtr.Zero;
+         // A later Start with the same address opens the stream again.
+         _ip = null;
          return 0;
       }
       private int on_stream(uint u32ChnHandle, uint u32DataType, IntPtr data, uint u32Length, ulong u64TimeStamp, IntPtr pStreamInfo, IntPtr pUserData)

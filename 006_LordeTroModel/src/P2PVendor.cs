@@ -31,8 +31,10 @@ namespace LordeTro.Model
          {
             return;
          }
-         _vendors = new Dictionary<string, P2PVendor>();
-         _vendors[Resources.NOP2P] = new P2PVendor();
+         // The list is kept only once the whole file has been read, so a failed read is tried
+         // again on the next call.
+         var vendors = new Dictionary<string, P2PVendor>();
+         vendors[Resources.NOP2P] = new P2PVendor();
          XmlDocument doc = new XmlDocument();
          doc.XmlResolver = null;
          doc.Load("P2P.xml");
@@ -47,8 +49,9 @@ namespace LordeTro.Model
             {
                vendor.server = node.Attributes["server"].Value;
             }
-            _vendors[vendor.name] = vendor;
+            vendors[vendor.name] = vendor;
          }
+         _vendors = vendors;
       }
       public static string NoP2P()
       {

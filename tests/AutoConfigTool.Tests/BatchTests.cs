@@ -30,12 +30,22 @@ namespace AutoConfigTool.Tests
 
             IList rows = Lab.Get<IList>(view, "_params");
             Func<int, string, string> cell = (i, name) => rows[i].GetType().GetProperty(name).GetValue(rows[i]).ToString();
-            Assert.Equal(new[] { "ACME007", "ACME008", "ACME009" }, Enumerable.Range(0, 3).Select(i => cell(i, "DevID")));
+            string date = DateTime.Now.ToString("yyyyMMdd");
+            Assert.Equal(new[] { "ACME" + date + "007", "ACME" + date + "008", "ACME" + date + "009" }, Enumerable.Range(0, 3).Select(i => cell(i, "DevID")));
             Assert.Equal(new[] { "127.0.2.1", "127.0.2.2", "127.0.2.1" }, Enumerable.Range(0, 3).Select(i => cell(i, "IP")));
             Assert.Equal("00:19:21:68:03:00", cell(1, "MAC"));
             Assert.Equal("P2P_TRAN{scc_tran}P2P_ID{SCC0000020}P2P_PWD{pw20}P2P_SERVER{p2p.example.com}P2P_EXTINFO{}", cell(1, "P2PParam"));
             // The ID file ends after SCC0000020.
             Assert.Equal("P2P_TRAN{}", cell(2, "P2PParam"));
+
+            // Another count regenerates the grid; a count that is not a number changes nothing.
+            DataGridView grid = Lab.Get<DataGridView>(view, "dataGridView");
+            Lab.Get<TextBox>(view, "textBoxCount").Text = "5";
+            Lab.Call(view, "buttonGen_Click", null, EventArgs.Empty);
+            Assert.Equal(5, grid.Rows.Count);
+            Lab.Get<TextBox>(view, "textBoxCount").Text = "";
+            Lab.Call(view, "buttonGen_Click", null, EventArgs.Empty);
+            Assert.Equal(5, grid.Rows.Count);
 
             ParamGenView again = new ParamGenView();
             Lab.Call(again, "ParamGenView_Load", null, EventArgs.Empty);
@@ -72,6 +82,12 @@ namespace AutoConfigTool.Tests
             DeviceInfoModel.Instance.Update();
             Lab.Call(view, "timerCheck_Tick", null, EventArgs.Empty);
             Assert.Equal("升级完毕！", table.Rows[0]["Status"]);
+
+            // Clearing the list while a device waits for its restart ends that wait.
+            Lab.Call(view, "buttonUpgrade_Click", null, EventArgs.Empty);
+            Assert.True(Lab.Pump(() => table.Rows[0]["Status"].ToString() == "数据下载完毕，等待设备自动重启"));
+            Lab.Call(view, "buttonClear_Click", null, EventArgs.Empty);
+            Lab.Call(view, "timerCheck_Tick", null, EventArgs.Empty);
         }
 
         static object state(AutoConfigView view, string step, int detail = 0)
@@ -128,7 +144,7 @@ namespace AutoConfigTool.Tests
             Lab.Get<TextBox>(view, "textBoxSysParam").Text = sheet;
             Lab.Get<CheckBox>(view, "checkBoxParam").Checked = true;
 
-            // One device, T-IPC-4, with the sheet's first row.
+            // One device, T-IPC-4, with the sheet's first row, and T-IPC-3, left without a row.
             DeviceInfoModel.Instance.StartSearch();
             DeviceInfoModel.Instance.Update();
             DataTable devices = DeviceInfoModel.Instance.Data.Clone();
@@ -139,9 +155,13 @@ namespace AutoConfigTool.Tests
             device["P2PParam"] = param.Rows[0]["P2PParam"];
             Lab.Get<System.Collections.Generic.Dictionary<string, DataRow>>(view, "_records")["T-IPC-4"] = device;
             Lab.Get<System.Collections.Generic.Dictionary<string, DataRow>>(view, "_params")["T-IPC-4"] = param.Rows[0];
+            DataRow left = devices.Rows.Add();
+            left.ItemArray = DeviceInfoModel.Instance.DeviceRow("T-IPC-3").ItemArray.Concat(new object[6]).ToArray();
+            Lab.Get<System.Collections.Generic.Dictionary<string, DataRow>>(view, "_records")["T-IPC-3"] = left;
             Lab.Set(view, "_dataTable", devices);
             IDictionary states = Lab.Get<IDictionary>(view, "_states");
             states["T-IPC-4"] = state(view, "SetSysParam");
+            states["T-IPC-3"] = state(view, "SetSysParam");
 
             int before = Lab.Messages.Count;
             for (int tick = 0; tick < 80 && states.Count > 0; tick++)
@@ -153,6 +173,7 @@ namespace AutoConfigTool.Tests
             Assert.Empty(states);
             string[] messages = Lab.Messages.Skip(before).ToArray();
             Assert.Single(messages, m => m.StartsWith("SET_NET_PARAM_DEV_ID"));
+            Assert.DoesNotContain(messages, m => m.Contains("T-IPC-3"));
             Assert.Contains("127.0.1.101 HTTP GET /web/cgi-bin/hi3510/param.cgi?cmd=setservertime", Lab.Log);
             Assert.Contains("127.0.1.101 HTTP GET /web/cgi-bin/hi3510/reboot.cgi", Lab.Log);
 

@@ -114,6 +114,11 @@ namespace AutoConfigTool.Tests
             Thread.Sleep(200);
             Assert.True(seen > 2);
             Assert.Equal(seen, frames);
+            // Started again on the same address, it streams again.
+            node.Start("127.0.0.41");
+            Thread.Sleep(400);
+            node.Stop();
+            Assert.True(frames > seen);
         }
 
         [Fact]
@@ -133,8 +138,9 @@ namespace AutoConfigTool.Tests
         {
             DevIDModel ids = new DevIDModel { SN = 98, SNLength = 4 };
             ids.Vendor = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
-            Assert.Equal("ABCDEFGHIJKLMNOPQRST0098", ids.NextID());
-            Assert.Equal("ABCDEFGHIJKLMNOPQRST0099", ids.NextID());
+            string date = DateTime.Now.ToString("yyyyMMdd");
+            Assert.Equal("ABCDEFGHIJKLMNOPQRST" + date + "0098", ids.NextID());
+            Assert.Equal("ABCDEFGHIJKLMNOPQRST" + date + "0099", ids.NextID());
             ids.SNLength = 20;
             Assert.Equal(32, ids.NextID().Length);
         }

@@ -115,6 +115,10 @@ namespace AutoConfigTool.Tests
             Assert.Equal("pw03", p2p.Password);
             Assert.Equal("p2p.example.com", p2p.Server);
             Assert.Equal("ext", p2p.ExtInfo);
+            // A reply with CRLF line ends gives the same values.
+            Lab.Call(view, "parse_p2p_param", "P2P_PWD=pw07\r\nP2P_SERVER=p2p.example.com\r\n");
+            Assert.Equal("pw07", p2p.Password);
+            Assert.Equal("p2p.example.com", p2p.Server);
 
             var net = Lab.Get<AutoConfigTool.Common.Model.NetParam>(view, "_netParam");
             net.ip = "127.0.0.35";
@@ -167,6 +171,8 @@ namespace AutoConfigTool.Tests
             Lab.Get<P2PParam>(view, "_p2pParam").P2P = "SCC";
             Lab.Call(view, "GenQRCode", "SCC0000009");
             Assert.NotNull(Lab.Get<PictureBox>(view, "pictureBox1").Image);
+            // With no P2P ID set, no code is made.
+            Lab.Call(view, "GenQRCode", (string)null);
 
             using (Bitmap png = new Bitmap("png\\SCC0000009.png"))
             using (var data = new QRCoder.QRCodeGenerator().CreateQrCode("p2p://dev/?u=SCC0000009&p=123456", QRCoder.QRCodeGenerator.ECCLevel.H))
