@@ -69,7 +69,7 @@ namespace AutoConfigTool
 		/// </summary>
 		private struct auto_config_state
 		{
-			public AutoConfigView.AutoStep step;
+			public AutoStep step;
 			public int detail_step;
 			public int use_second;
 			public int wait_second;
@@ -253,8 +253,7 @@ namespace AutoConfigTool
 				// A row must be selected in the parameter grid when parameters are enabled.
 				this._paramRowIndex = this.gridSysParam.SelectedRows[0].Index;
 			}
-			DataTable data = DeviceInfoModel.Instance.Data;
-			this._dataTable = data.Copy();
+			this._dataTable = DeviceInfoModel.Instance.Data.Copy();
 			this._dataTable.Columns.Add("DevID");
 			this._dataTable.Columns.Add("IP");
 			this._dataTable.Columns.Add("Mask");
@@ -277,17 +276,17 @@ namespace AutoConfigTool
 					// no parameters and no _params entry.
 					while (this._paramRowIndex < this._dataParam.Rows.Count)
 					{
-						DataRow dataRow2 = this._dataParam.Rows[this._paramRowIndex++];
-						string value = dataRow2["ConfigTime"].ToString();
+						DataRow paramRow = this._dataParam.Rows[this._paramRowIndex++];
+						string value = paramRow["ConfigTime"].ToString();
 						if (value == string.Empty)
 						{
-							dataRow["DevID"] = dataRow2["DevID"];
-							dataRow["IP"] = dataRow2["IP"];
-							dataRow["Mask"] = dataRow2["Mask"];
-							dataRow["Gate"] = dataRow2["Gate"];
-							dataRow["MAC"] = dataRow2["MAC"];
-							dataRow["P2PParam"] = dataRow2["P2pParam"];
-							this._params[key] = dataRow2;
+							dataRow["DevID"] = paramRow["DevID"];
+							dataRow["IP"] = paramRow["IP"];
+							dataRow["Mask"] = paramRow["Mask"];
+							dataRow["Gate"] = paramRow["Gate"];
+							dataRow["MAC"] = paramRow["MAC"];
+							dataRow["P2PParam"] = paramRow["P2pParam"];
+							this._params[key] = paramRow;
 							break;
 						}
 					}
@@ -302,69 +301,69 @@ namespace AutoConfigTool
 		/// </summary>
 		private void getNextStep(ref auto_config_state state)
 		{
-			if (state.step == AutoConfigView.AutoStep.Idle)
+			if (state.step == AutoStep.Idle)
 			{
 				if (this.checkBoxUpgrade.Checked)
 				{
-					state.step = AutoConfigView.AutoStep.Upgrade;
+					state.step = AutoStep.Upgrade;
 				}
 				else
 				{
 					if (this.checkBoxRestore.Checked)
 					{
-						state.step = AutoConfigView.AutoStep.SetImageParam;
+						state.step = AutoStep.SetImageParam;
 					}
 					else
 					{
 						if (this.checkBoxParam.Checked)
 						{
-							state.step = AutoConfigView.AutoStep.SetSysParam;
+							state.step = AutoStep.SetSysParam;
 						}
 						else
 						{
-							state.step = AutoConfigView.AutoStep.Finish;
+							state.step = AutoStep.Finish;
 						}
 					}
 				}
 			}
 			else
 			{
-				if (state.step == AutoConfigView.AutoStep.Upgrade)
+				if (state.step == AutoStep.Upgrade)
 				{
 					if (this.checkBoxRestore.Checked)
 					{
-						state.step = AutoConfigView.AutoStep.SetImageParam;
+						state.step = AutoStep.SetImageParam;
 					}
 					else
 					{
 						if (this.checkBoxParam.Checked)
 						{
-							state.step = AutoConfigView.AutoStep.SetSysParam;
+							state.step = AutoStep.SetSysParam;
 						}
 						else
 						{
-							state.step = AutoConfigView.AutoStep.Finish;
+							state.step = AutoStep.Finish;
 						}
 					}
 				}
 				else
 				{
-					if (state.step == AutoConfigView.AutoStep.SetImageParam)
+					if (state.step == AutoStep.SetImageParam)
 					{
 						if (this.checkBoxParam.Checked)
 						{
-							state.step = AutoConfigView.AutoStep.SetSysParam;
+							state.step = AutoStep.SetSysParam;
 						}
 						else
 						{
-							state.step = AutoConfigView.AutoStep.Finish;
+							state.step = AutoStep.Finish;
 						}
 					}
 					else
 					{
-						if (state.step == AutoConfigView.AutoStep.SetSysParam)
+						if (state.step == AutoStep.SetSysParam)
 						{
-							state.step = AutoConfigView.AutoStep.Finish;
+							state.step = AutoStep.Finish;
 						}
 					}
 				}
@@ -400,18 +399,18 @@ namespace AutoConfigTool
 			this._states.Clear();
 			// Host bytes are handed out from 101 in _records order, so the third device gets
 			// 192.168.x.103. A batch stays within one octet only up to 155 devices (101 to 255).
-			int num = 101;
-			foreach (KeyValuePair<string, DataRow> current in this._records)
+			int tempIP = 101;
+			foreach (KeyValuePair<string, DataRow> record in this._records)
 			{
-				AutoConfigView.auto_config_state value = default(AutoConfigView.auto_config_state);
-				value.step = AutoConfigView.AutoStep.Idle;
-				value.temp_ip = num++;
-				value.delay_second = 0;
+				auto_config_state state = default(auto_config_state);
+				state.step = AutoStep.Idle;
+				state.temp_ip = tempIP++;
+				state.delay_second = 0;
 				// Each device gets a 32-character hex ID; the "N" format has no dashes. The AutoID
 				// stage writes it as the device ID.
-				value.id = Guid.NewGuid().ToString("N");
-				this.getNextStep(ref value);
-				this._states[current.Key] = value;
+				state.id = Guid.NewGuid().ToString("N");
+				this.getNextStep(ref state);
+				this._states[record.Key] = state;
 			}
 			this.timerAuto.Enabled = true;
 		}
@@ -420,15 +419,15 @@ namespace AutoConfigTool
 			DataRow dataRow = this._records[id];
 			// The third octet is the combo box index, 0 or 1, and the load handler sets it to 1.
 			// Index 1 with ip0 103 gives 192.168.1.103.
-			string text = string.Format(Settings.Default.AutoIPFormat, this.comboBoxIP0.SelectedIndex, ip0);
+			string ip = string.Format(Settings.Default.AutoIPFormat, this.comboBoxIP0.SelectedIndex, ip0);
 			// The MAC is built from the host byte and a random byte from 0 to 249. For example,
 			// ip0 103 and random 17 give 00:C0:A8:00:67:11, so devices in one batch differ in the
 			// fifth byte.
-			string text2 = string.Format("00:C0:A8:00:{0:X2}:{1:X2}", ip0, this._random.Next(250));
-			string text3 = string.Format("netconf set -devname eth0 -ipaddr {0} -netmask 255.255.255.0 -gateway 192.168.1.1 -hwaddr {1}", text, text2);
+			string mac = string.Format("00:C0:A8:00:{0:X2}:{1:X2}", ip0, this._random.Next(250));
+			string cmd = string.Format("netconf set -devname eth0 -ipaddr {0} -netmask 255.255.255.0 -gateway 192.168.1.1 -hwaddr {1}", ip, mac);
 			// A return of 1 from Modify counts as failure and nothing is recorded. sysParamStep
 			// advances only on 0, so it retries on the next tick.
-			if (QVSearchImport.Modify(id, text3) == 1)
+			if (QVSearchImport.Modify(id, cmd) == 1)
 			{
 				return 1;
 			}
@@ -441,7 +440,7 @@ namespace AutoConfigTool
 			catch (Exception)
 			{
 			}
-			dataRow["aszIP"] = text;
+			dataRow["aszIP"] = ip;
 			dataRow["Status"] = Resources.SetAutoIP;
 			return 0;
 		}
@@ -477,21 +476,21 @@ namespace AutoConfigTool
 					if (total == step)
 					{
 						dataRow["Status"] = Resources.DownloadFinish;
-						AutoConfigView.auto_config_state value = this._states[id];
+						auto_config_state state = this._states[id];
 						// An empty transfer, with total and step both 0, marks the upgrade as
 						// failed and sets the stage back to Idle.
 						if (total == 0)
 						{
 							dataRow["Status"] = Resources.UpgradeFailure;
-							value.step = AutoConfigView.AutoStep.Idle;
+							state.step = AutoStep.Idle;
 						}
-						value.detail_step++;
-						value.use_second = 0;
+						state.detail_step++;
+						state.use_second = 0;
 						// The countdown is 180 seconds. checkRestart does not look for the device
 						// until the count falls to 60, so the first 120 ticks only show the
 						// countdown.
-						value.wait_second = 180;
-						this._states[id] = value;
+						state.wait_second = 180;
+						this._states[id] = state;
 					}
 				}
 			}));
@@ -546,13 +545,13 @@ namespace AutoConfigTool
 					if (total == step)
 					{
 						dataRow["Status"] = Resources.DownloadFinish;
-						AutoConfigView.auto_config_state value = this._states[id];
-						value.detail_step++;
-						value.use_second = 0;
+						auto_config_state state = this._states[id];
+						state.detail_step++;
+						state.use_second = 0;
 						// 50 is already below 60, so checking starts on the first WaitRestart
 						// tick.
-						value.wait_second = 50;
-						this._states[id] = value;
+						state.wait_second = 50;
+						this._states[id] = state;
 					}
 				}
 			}));
@@ -564,28 +563,28 @@ namespace AutoConfigTool
 				return 1;
 			}
 			DataRow dataRow = this._records[id];
-			string text = dataRow["DevID"].ToString();
+			string devID = dataRow["DevID"].ToString();
 			// DevID is forced to exactly 32 characters: longer values are cut and shorter ones
 			// padded with '_'. For example, "AB12" becomes "AB12" followed by 28 underscores. The
 			// result is written back so the later sub-steps use the same padded ID.
-			if (text.Length > 32)
+			if (devID.Length > 32)
 			{
-				text = text.Substring(0, 32);
+				devID = devID.Substring(0, 32);
 			}
 			else
 			{
-				text = text.PadRight(32, '_');
+				devID = devID.PadRight(32, '_');
 			}
-			dataRow["DevID"] = text;
-			string text2 = dataRow["P2PParam"].ToString();
+			dataRow["DevID"] = devID;
+			string p2pParam = dataRow["P2PParam"].ToString();
 			// {{ and }} are format escapes, so the command carries devid{<id>} followed directly
 			// by the P2P parameter text.
-			string text3 = string.Format("paraconf set -param devid{{{0}}}{1}", text, text2);
-			if (QVSearchImport.Modify(id, text3) == 1)
+			string cmd = string.Format("paraconf set -param devid{{{0}}}{1}", devID, p2pParam);
+			if (QVSearchImport.Modify(id, cmd) == 1)
 			{
 				return 1;
 			}
-			MessageEvent.Message(this, string.Format(Resources.SetParamIDCmd, id, text3));
+			MessageEvent.Message(this, string.Format(Resources.SetParamIDCmd, id, cmd));
 			dataRow["Status"] = Resources.SetBaseParam;
 			dataRow = this._params[id];
 			// Stamping ConfigTime marks the spreadsheet row as used. buttonAll_Click and
@@ -601,18 +600,12 @@ namespace AutoConfigTool
 				return 0;
 			}
 			DataRow dataRow = this._records[id];
-			string text2 = dataRow["IP"].ToString();
-			string text3 = dataRow["MAC"].ToString();
-			string text4 = dataRow["Mask"].ToString();
-			string text5 = dataRow["Gate"].ToString();
-			string text6 = string.Format("netconf set -devname eth0 -ipaddr {0} -netmask {1} -gateway {2} -hwaddr {3} -dhcp off -dnsstat 0", new object[]
-			{
-				text2,
-				text4,
-				text5,
-				text3
-			});
-			if (QVSearchImport.Modify(newID, text6) == 1)
+			string ip = dataRow["IP"].ToString();
+			string mac = dataRow["MAC"].ToString();
+			string mask = dataRow["Mask"].ToString();
+			string gate = dataRow["Gate"].ToString();
+			string cmd = string.Format("netconf set -devname eth0 -ipaddr {0} -netmask {1} -gateway {2} -hwaddr {3} -dhcp off -dnsstat 0", ip, mask, gate, mac);
+			if (QVSearchImport.Modify(newID, cmd) == 1)
 			{
 				return 1;
 			}
@@ -623,27 +616,27 @@ namespace AutoConfigTool
 			catch (Exception)
 			{
 			}
-			MessageEvent.Message(this, string.Format(Resources.SetNetParamIDCmd, newID, text6));
+			MessageEvent.Message(this, string.Format(Resources.SetNetParamIDCmd, newID, cmd));
 			dataRow["Status"] = Resources.SetNetParam;
-			dataRow["aszIP"] = text2;
+			dataRow["aszIP"] = ip;
 			return 0;
 		}
-		private void autoIDStep(string id, ref AutoConfigView.auto_config_state s, DataRow row)
+		private void autoIDStep(string id, ref auto_config_state s, DataRow row)
 		{
-			AutoConfigView.AutoIDStep step = (AutoConfigView.AutoIDStep)s.detail_step;
+			AutoIDStep step = (AutoIDStep)s.detail_step;
 			switch (step)
 			{
-			case AutoConfigView.AutoIDStep.SetID:
+			case AutoIDStep.SetID:
 			{
-				string text = string.Format("paraconf set -param devid{{{0}}}", s.id);
-				if (QVSearchImport.Modify(id, text) == 0)
+				string cmd = string.Format("paraconf set -param devid{{{0}}}", s.id);
+				if (QVSearchImport.Modify(id, cmd) == 0)
 				{
 					row["Status"] = Resources.SetRandomID;
 					step += 1;
 				}
 				break;
 			}
-			case AutoConfigView.AutoIDStep.RestartDev:
+			case AutoIDStep.RestartDev:
 			{
 				string ip = row["IP"].ToString();
 				row["Status"] = Resources.RestartDevice;
@@ -653,11 +646,10 @@ namespace AutoConfigTool
 				step += 1;
 				break;
 			}
-			case AutoConfigView.AutoIDStep.WaitRestart:
+			case AutoIDStep.WaitRestart:
 				if (s.use_second++ >= 10)
 				{
-					string text = s.id;
-					if (this.checkRestart(text, s.wait_second, row))
+					if (this.checkRestart(s.id, s.wait_second, row))
 					{
 						this.getNextStep(ref s);
 						return;
@@ -668,23 +660,23 @@ namespace AutoConfigTool
 			}
 			s.detail_step = (int)step;
 		}
-		private void upgradeStep(string id, ref AutoConfigView.auto_config_state s, DataRow row)
+		private void upgradeStep(string id, ref auto_config_state s, DataRow row)
 		{
-			AutoConfigView.UpgradeStep step = (AutoConfigView.UpgradeStep)s.detail_step;
+			UpgradeStep step = (UpgradeStep)s.detail_step;
 			switch (step)
 			{
-			case AutoConfigView.UpgradeStep.SetIP:
+			case UpgradeStep.SetIP:
 				this.setAutoIP(id, s.temp_ip);
 				s.delay_second = 4;
 				step += 1;
 				break;
-			case AutoConfigView.UpgradeStep.Upgrade:
+			case UpgradeStep.Upgrade:
 				this.upgrade(id);
 				step += 1;
 				break;
 			// No case handles DownData. The device waits there until upgrade_Progress reports
 			// total == step and moves detail_step on to DownFinish.
-			case AutoConfigView.UpgradeStep.DownFinish:
+			case UpgradeStep.DownFinish:
 				// The progress callback reset use_second to 0, so this waits six ticks before
 				// watching for the restart.
 				if (s.use_second++ >= 5)
@@ -692,7 +684,7 @@ namespace AutoConfigTool
 					step += 1;
 				}
 				break;
-			case AutoConfigView.UpgradeStep.WaitRestart:
+			case UpgradeStep.WaitRestart:
 				if (this.checkRestart(id, s.wait_second, row))
 				{
 					MessageEvent.Message(this, string.Format(Resources.UpgradeFinishID, id));
@@ -704,29 +696,29 @@ namespace AutoConfigTool
 			}
 			s.detail_step = (int)step;
 		}
-		private void imageParamStep(string id, ref AutoConfigView.auto_config_state s, DataRow row)
+		private void imageParamStep(string id, ref auto_config_state s, DataRow row)
 		{
-			AutoConfigView.ImageParamStep step = (AutoConfigView.ImageParamStep)s.detail_step;
+			ImageParamStep step = (ImageParamStep)s.detail_step;
 			switch (step)
 			{
-			case AutoConfigView.ImageParamStep.SetIP:
+			case ImageParamStep.SetIP:
 				this.setAutoIP(id, s.temp_ip);
 				s.delay_second = 4;
 				step += 1;
 				break;
-			case AutoConfigView.ImageParamStep.SetImageParam:
+			case ImageParamStep.SetImageParam:
 				this.setImageParam(id);
 				step += 1;
 				break;
 			// DownImageParam has no case either. restore_Progress moves detail_step on when the
 			// download completes.
-			case AutoConfigView.ImageParamStep.DownParamFinish:
+			case ImageParamStep.DownParamFinish:
 				if (s.use_second++ >= 5)
 				{
 					step += 1;
 				}
 				break;
-			case AutoConfigView.ImageParamStep.WaitRestart:
+			case ImageParamStep.WaitRestart:
 				if (this.checkRestart(id, s.wait_second, row))
 				{
 					row["Status"] = Resources.ImageConfigFinish;
@@ -740,8 +732,8 @@ namespace AutoConfigTool
 		}
 		private void restartDev(string ip)
 		{
-			string text = string.Format("http://{0}/web/cgi-bin/hi3510/reboot.cgi", ip);
-			HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(text);
+			string url = string.Format("http://{0}/web/cgi-bin/hi3510/reboot.cgi", ip);
+			HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(url);
 			httpWebRequest.Method = "GET";
 			httpWebRequest.Timeout = 1000;
 			try
@@ -752,7 +744,7 @@ namespace AutoConfigTool
 			{
 			}
 		}
-		private void sysParamStep(string id, ref AutoConfigView.auto_config_state s, DataRow row)
+		private void sysParamStep(string id, ref auto_config_state s, DataRow row)
 		{
 			// A device left without a spreadsheet row, once the rows ran out, gets no system
 			// parameters: its stage ends here.
@@ -761,10 +753,10 @@ namespace AutoConfigTool
 				this.getNextStep(ref s);
 				return;
 			}
-			AutoConfigView.SysParamStep step = (AutoConfigView.SysParamStep)s.detail_step;
+			SysParamStep step = (SysParamStep)s.detail_step;
 			switch (step)
 			{
-			case AutoConfigView.SysParamStep.SetIP:
+			case SysParamStep.SetIP:
 				if (this.setAutoIP(id, s.temp_ip) == 0)
 				{
 					// autoDeal skips this device for the next 4 ticks, so the new address can take
@@ -773,19 +765,19 @@ namespace AutoConfigTool
 					step += 1;
 				}
 				break;
-			case AutoConfigView.SysParamStep.WaitSetIP:
+			case SysParamStep.WaitSetIP:
 				step += 1;
 				break;
-			case AutoConfigView.SysParamStep.SetBaseParam:
+			case SysParamStep.SetBaseParam:
 				if (this.setSysParam(id) == 0)
 				{
 					step += 1;
 				}
 				break;
-			case AutoConfigView.SysParamStep.WaitSetBaseParam:
+			case SysParamStep.WaitSetBaseParam:
 				step += 1;
 				break;
-			case AutoConfigView.SysParamStep.SetTime:
+			case SysParamStep.SetTime:
 			{
 				string ip = row["aszIP"].ToString();
 				IPCWebModel.SetTime(ip);
@@ -793,7 +785,7 @@ namespace AutoConfigTool
 				step += 1;
 				break;
 			}
-			case AutoConfigView.SysParamStep.Restart:
+			case SysParamStep.Restart:
 			{
 				string ip = row["aszIP"].ToString();
 				row["Status"] = Resources.RestartDevice;
@@ -803,23 +795,23 @@ namespace AutoConfigTool
 				step += 1;
 				break;
 			}
-			case AutoConfigView.SysParamStep.WaitRestart:
+			case SysParamStep.WaitRestart:
 				// The first ten ticks, about ten seconds at the 1000 ms timer interval, only count
 				// up. The restart countdown starts on the eleventh.
 				if (s.use_second++ >= 10)
 				{
 					// After the restart, the device is looked up by the new ID written in
 					// SetBaseParam.
-					string text = row["DevID"].ToString();
+					string newID = row["DevID"].ToString();
 					// Either the new or the old ID being found again ends the wait, once.
-					if (this.checkRestart(text, s.wait_second, row) || this.checkRestart(id, s.wait_second, row))
+					if (this.checkRestart(newID, s.wait_second, row) || this.checkRestart(id, s.wait_second, row))
 					{
 						step += 1;
 					}
 					s.wait_second--;
 				}
 				break;
-			case AutoConfigView.SysParamStep.SetNetParam:
+			case SysParamStep.SetNetParam:
 			{
 				// The net settings are sent to the new ID written in SetBaseParam, not to the
 				// search key.
@@ -828,10 +820,10 @@ namespace AutoConfigTool
 				step += 1;
 				break;
 			}
-			case AutoConfigView.SysParamStep.WaitSetNetParam:
+			case SysParamStep.WaitSetNetParam:
 				step += 1;
 				break;
-			case AutoConfigView.SysParamStep.Finish:
+			case SysParamStep.Finish:
 				row["Status"] = Resources.ParamConfigFinish;
 				this.getNextStep(ref s);
 				return;
@@ -858,42 +850,41 @@ namespace AutoConfigTool
 				this.selectParamRow();
 			}
 			// Keys are copied because finished devices are removed from _states inside the loop.
-			string[] array = this._states.Keys.ToArray<string>();
-			string[] array2 = array;
-			for (int i = 0; i < array2.Length; i++)
+			string[] ids = this._states.Keys.ToArray();
+			for (int i = 0; i < ids.Length; i++)
 			{
-				string text = array2[i];
-				AutoConfigView.auto_config_state value = this._states[text];
+				string id = ids[i];
+				auto_config_state state = this._states[id];
 				// While delay_second is above 0, the device spends the tick counting it down. Its
 				// step runs only once the count reaches 0.
-				if (value.delay_second > 0)
+				if (state.delay_second > 0)
 				{
-					value.delay_second--;
-					this._states[text] = value;
+					state.delay_second--;
+					this._states[id] = state;
 				}
 				else
 				{
-					DataRow dataRow = this._records[text];
-					switch (value.step)
+					DataRow dataRow = this._records[id];
+					switch (state.step)
 					{
-					case AutoConfigView.AutoStep.AutoID:
-						this.autoIDStep(text, ref value, dataRow);
+					case AutoStep.AutoID:
+						this.autoIDStep(id, ref state, dataRow);
 						break;
-					case AutoConfigView.AutoStep.Upgrade:
-						this.upgradeStep(text, ref value, dataRow);
+					case AutoStep.Upgrade:
+						this.upgradeStep(id, ref state, dataRow);
 						break;
-					case AutoConfigView.AutoStep.SetImageParam:
-						this.imageParamStep(text, ref value, dataRow);
+					case AutoStep.SetImageParam:
+						this.imageParamStep(id, ref state, dataRow);
 						break;
-					case AutoConfigView.AutoStep.SetSysParam:
-						this.sysParamStep(text, ref value, dataRow);
+					case AutoStep.SetSysParam:
+						this.sysParamStep(id, ref state, dataRow);
 						break;
 					}
-					this._states[text] = value;
-					if (value.step == AutoConfigView.AutoStep.Finish)
+					this._states[id] = state;
+					if (state.step == AutoStep.Finish)
 					{
 						dataRow["Status"] = Resources.ConfigFinish;
-						this._states.Remove(text);
+						this._states.Remove(id);
 					}
 				}
 			}
@@ -981,7 +972,7 @@ namespace AutoConfigTool
 		{
 			this.components = new Container();
 			ComponentResourceManager resources = new ComponentResourceManager(typeof(AutoConfigView));
-			DataGridViewCellStyle dataGridViewCellStyle = new DataGridViewCellStyle();
+			DataGridViewCellStyle dataGridViewCellStyle1 = new DataGridViewCellStyle();
 			DataGridViewCellStyle dataGridViewCellStyle2 = new DataGridViewCellStyle();
 			this.splitContainer1 = new SplitContainer();
 			this.gridSysParam = new DataGridView();
@@ -1017,14 +1008,14 @@ namespace AutoConfigTool
 			resources.ApplyResources(this.splitContainer1.Panel2, "splitContainer1.Panel2");
 			this.splitContainer1.Panel2.Controls.Add(this.gridDevice);
 			resources.ApplyResources(this.gridSysParam, "gridSysParam");
-			dataGridViewCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
-			dataGridViewCellStyle.BackColor = SystemColors.Control;
-			dataGridViewCellStyle.Font = new Font("宋体", 9f);
-			dataGridViewCellStyle.ForeColor = SystemColors.WindowText;
-			dataGridViewCellStyle.SelectionBackColor = SystemColors.Highlight;
-			dataGridViewCellStyle.SelectionForeColor = SystemColors.HighlightText;
-			dataGridViewCellStyle.WrapMode = DataGridViewTriState.True;
-			this.gridSysParam.ColumnHeadersDefaultCellStyle = dataGridViewCellStyle;
+			dataGridViewCellStyle1.Alignment = DataGridViewContentAlignment.MiddleCenter;
+			dataGridViewCellStyle1.BackColor = SystemColors.Control;
+			dataGridViewCellStyle1.Font = new Font("宋体", 9f);
+			dataGridViewCellStyle1.ForeColor = SystemColors.WindowText;
+			dataGridViewCellStyle1.SelectionBackColor = SystemColors.Highlight;
+			dataGridViewCellStyle1.SelectionForeColor = SystemColors.HighlightText;
+			dataGridViewCellStyle1.WrapMode = DataGridViewTriState.True;
+			this.gridSysParam.ColumnHeadersDefaultCellStyle = dataGridViewCellStyle1;
 			this.gridSysParam.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
 			this.gridSysParam.Name = "gridSysParam";
 			this.gridSysParam.RowTemplate.Height = 23;
