@@ -31,11 +31,11 @@ namespace AutoConfigTool
             this.buttonTime = new System.Windows.Forms.Button();
             this.buttonQR = new System.Windows.Forms.Button();
             this.timerWrite = new System.Windows.Forms.Timer(this.components);
-            this.textBox1 = new System.Windows.Forms.TextBox();
-            this.pictureBox1 = new System.Windows.Forms.PictureBox();
+            this.textBoxQR = new System.Windows.Forms.TextBox();
+            this.pictureBoxQR = new System.Windows.Forms.PictureBox();
             this.checkBoxAJT = new System.Windows.Forms.CheckBox();
             this.propertyGridBoard = new System.Windows.Forms.PropertyGrid();
-            this.buttonWriteBorad = new System.Windows.Forms.Button();
+            this.buttonWriteBoard = new System.Windows.Forms.Button();
             this.buttonReadBoard = new System.Windows.Forms.Button();
             this.textBoxInfo = new System.Windows.Forms.TextBox();
             this.label1 = new System.Windows.Forms.Label();
@@ -43,11 +43,11 @@ namespace AutoConfigTool
             this.label2 = new System.Windows.Forms.Label();
             this.textBoxPassword = new System.Windows.Forms.TextBox();
             this.timerRead = new System.Windows.Forms.Timer(this.components);
-            this.button1 = new System.Windows.Forms.Button();
-            this.button2 = new System.Windows.Forms.Button();
-            this.textBox2 = new System.Windows.Forms.TextBox();
+            this.buttonTftpServer = new System.Windows.Forms.Button();
+            this.buttonTelnetDownload = new System.Windows.Forms.Button();
+            this.textBoxTelnet = new System.Windows.Forms.TextBox();
             this.timerReadNet = new System.Windows.Forms.Timer(this.components);
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.pictureBoxQR)).BeginInit();
             this.SuspendLayout();
             // 
             // propertyGridNet
@@ -135,16 +135,16 @@ namespace AutoConfigTool
             this.timerWrite.Interval = 1000;
             this.timerWrite.Tick += new System.EventHandler(this.timerWrite_Tick);
             // 
-            // textBox1
+            // textBoxQR
             // 
-            resources.ApplyResources(this.textBox1, "textBox1");
-            this.textBox1.Name = "textBox1";
+            resources.ApplyResources(this.textBoxQR, "textBoxQR");
+            this.textBoxQR.Name = "textBoxQR";
             // 
-            // pictureBox1
+            // pictureBoxQR
             // 
-            resources.ApplyResources(this.pictureBox1, "pictureBox1");
-            this.pictureBox1.Name = "pictureBox1";
-            this.pictureBox1.TabStop = false;
+            resources.ApplyResources(this.pictureBoxQR, "pictureBoxQR");
+            this.pictureBoxQR.Name = "pictureBoxQR";
+            this.pictureBoxQR.TabStop = false;
             // 
             // checkBoxAJT
             // 
@@ -160,13 +160,13 @@ namespace AutoConfigTool
             this.propertyGridBoard.PropertySort = System.Windows.Forms.PropertySort.NoSort;
             this.propertyGridBoard.ToolbarVisible = false;
             // 
-            // buttonWriteBorad
+            // buttonWriteBoard
             // 
-            resources.ApplyResources(this.buttonWriteBorad, "buttonWriteBorad");
-            this.buttonWriteBorad.ImageKey = Properties.Resources.IPConfigFinish;
-            this.buttonWriteBorad.Name = "buttonWriteBorad";
-            this.buttonWriteBorad.UseVisualStyleBackColor = true;
-            this.buttonWriteBorad.Click += new System.EventHandler(this.buttonWriteBorad_Click);
+            resources.ApplyResources(this.buttonWriteBoard, "buttonWriteBoard");
+            this.buttonWriteBoard.ImageKey = Properties.Resources.IPConfigFinish;
+            this.buttonWriteBoard.Name = "buttonWriteBoard";
+            this.buttonWriteBoard.UseVisualStyleBackColor = true;
+            this.buttonWriteBoard.Click += new System.EventHandler(this.buttonWriteBoard_Click);
             // 
             // buttonReadBoard
             // 
@@ -209,26 +209,26 @@ namespace AutoConfigTool
             this.timerRead.Interval = 1000;
             this.timerRead.Tick += new System.EventHandler(this.timerRead_Tick);
             // 
-            // button1
+            // buttonTftpServer
             // 
-            resources.ApplyResources(this.button1, "button1");
-            this.button1.ImageKey = Properties.Resources.IPConfigFinish;
-            this.button1.Name = "button1";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            resources.ApplyResources(this.buttonTftpServer, "buttonTftpServer");
+            this.buttonTftpServer.ImageKey = Properties.Resources.IPConfigFinish;
+            this.buttonTftpServer.Name = "buttonTftpServer";
+            this.buttonTftpServer.UseVisualStyleBackColor = true;
+            this.buttonTftpServer.Click += new System.EventHandler(this.buttonTftpServer_Click);
             // 
-            // button2
+            // buttonTelnetDownload
             // 
-            resources.ApplyResources(this.button2, "button2");
-            this.button2.ImageKey = Properties.Resources.IPConfigFinish;
-            this.button2.Name = "button2";
-            this.button2.UseVisualStyleBackColor = true;
-            this.button2.Click += new System.EventHandler(this.button2_Click);
+            resources.ApplyResources(this.buttonTelnetDownload, "buttonTelnetDownload");
+            this.buttonTelnetDownload.ImageKey = Properties.Resources.IPConfigFinish;
+            this.buttonTelnetDownload.Name = "buttonTelnetDownload";
+            this.buttonTelnetDownload.UseVisualStyleBackColor = true;
+            this.buttonTelnetDownload.Click += new System.EventHandler(this.buttonTelnetDownload_Click);
             // 
-            // textBox2
+            // textBoxTelnet
             // 
-            resources.ApplyResources(this.textBox2, "textBox2");
-            this.textBox2.Name = "textBox2";
+            resources.ApplyResources(this.textBoxTelnet, "textBoxTelnet");
+            this.textBoxTelnet.Name = "textBoxTelnet";
             // 
             // timerReadNet
             // 
@@ -239,25 +239,25 @@ namespace AutoConfigTool
             // 
             resources.ApplyResources(this, "$this");
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.Controls.Add(this.textBox2);
-            this.Controls.Add(this.button2);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.textBoxTelnet);
+            this.Controls.Add(this.buttonTelnetDownload);
+            this.Controls.Add(this.buttonTftpServer);
             this.Controls.Add(this.label2);
             this.Controls.Add(this.textBoxPassword);
             this.Controls.Add(this.textBoxUser);
             this.Controls.Add(this.label1);
             this.Controls.Add(this.textBoxInfo);
             this.Controls.Add(this.checkBoxAJT);
-            this.Controls.Add(this.pictureBox1);
+            this.Controls.Add(this.pictureBoxQR);
             this.Controls.Add(this.buttonQR);
             this.Controls.Add(this.buttonTime);
             this.Controls.Add(this.buttonWriteName);
-            this.Controls.Add(this.textBox1);
+            this.Controls.Add(this.textBoxQR);
             this.Controls.Add(this.textBoxName);
             this.Controls.Add(this.buttonReadBoard);
             this.Controls.Add(this.buttonReadNet);
             this.Controls.Add(this.buttonReadP2P);
-            this.Controls.Add(this.buttonWriteBorad);
+            this.Controls.Add(this.buttonWriteBoard);
             this.Controls.Add(this.buttonNet);
             this.Controls.Add(this.buttonP2P);
             this.Controls.Add(this.propertyGridP2P);
@@ -265,7 +265,7 @@ namespace AutoConfigTool
             this.Controls.Add(this.propertyGridNet);
             this.Name = "ParamView";
             this.Load += new System.EventHandler(this.ParamView_Load);
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.pictureBoxQR)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -285,11 +285,11 @@ namespace AutoConfigTool
         private System.Windows.Forms.Button buttonTime;
         private System.Windows.Forms.Button buttonQR;
         private System.Windows.Forms.Timer timerWrite;
-        private System.Windows.Forms.TextBox textBox1;
-        private System.Windows.Forms.PictureBox pictureBox1;
+        private System.Windows.Forms.TextBox textBoxQR;
+        private System.Windows.Forms.PictureBox pictureBoxQR;
         private System.Windows.Forms.CheckBox checkBoxAJT;
         private System.Windows.Forms.PropertyGrid propertyGridBoard;
-        private System.Windows.Forms.Button buttonWriteBorad;
+        private System.Windows.Forms.Button buttonWriteBoard;
         private System.Windows.Forms.Button buttonReadBoard;
         private System.Windows.Forms.TextBox textBoxInfo;
         private System.Windows.Forms.Label label1;
@@ -297,9 +297,9 @@ namespace AutoConfigTool
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.TextBox textBoxPassword;
         private System.Windows.Forms.Timer timerRead;
-        private System.Windows.Forms.Button button1;
-        private System.Windows.Forms.Button button2;
-        private System.Windows.Forms.TextBox textBox2;
+        private System.Windows.Forms.Button buttonTftpServer;
+        private System.Windows.Forms.Button buttonTelnetDownload;
+        private System.Windows.Forms.TextBox textBoxTelnet;
         private System.Windows.Forms.Timer timerReadNet;
     }
 }

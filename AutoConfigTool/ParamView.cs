@@ -63,7 +63,7 @@ namespace AutoConfigTool
         P2PParam _p2pParam = new P2PParam();
 
         
-        BoardParam _boarParam = new BoardParam();
+        BoardParam _boardParam = new BoardParam();
 
         TFTPServer _tftpServer = new TFTPServer();
 
@@ -85,7 +85,7 @@ namespace AutoConfigTool
             propertyGridNet.SelectedObject = _netParam;
             propertyGridP2P.SelectedObject = _p2pParam;
 
-            propertyGridBoard.SelectedObject = _boarParam;
+            propertyGridBoard.SelectedObject = _boardParam;
         }
         #endregion
         #region IPC配置
@@ -475,9 +475,9 @@ namespace AutoConfigTool
 
             // Image.FromFile keeps the file locked until disposed. Copying it into a new Bitmap
             // lets the file be released and rewritten next time.
-            Image old = pictureBox1.Image;
+            Image old = pictureBoxQR.Image;
             using (Image image = Image.FromFile(path))
-                pictureBox1.Image = new Bitmap(image);
+                pictureBoxQR.Image = new Bitmap(image);
             // The image it replaces is released.
             if (old != null) old.Dispose();
         }
@@ -490,14 +490,14 @@ namespace AutoConfigTool
         private void buttonQR_Click(object sender, EventArgs e)
         {
            
-            // Text in textBox1 takes precedence over the P2P ID in the grid.
-            if (string.IsNullOrWhiteSpace(textBox1.Text))
+            // Text in textBoxQR takes precedence over the P2P ID in the grid.
+            if (string.IsNullOrWhiteSpace(textBoxQR.Text))
             {
                 GenQRCode(_p2pParam.ID);                
             }
             else
             {
-                GenQRCode(textBox1.Text);
+                GenQRCode(textBoxQR.Text);
             }
 
             
@@ -537,8 +537,8 @@ namespace AutoConfigTool
 
             // The read path does not set the user name or password. It relies on whatever
             // IPCWebModel already holds.
-            _boarParam.AudioInVolume = IPCWebModel.GetAudioInVolume(_selection.Host);
-            _boarParam.AudioOutVolume = IPCWebModel.GetAudioOutVolume(_selection.Host);
+            _boardParam.AudioInVolume = IPCWebModel.GetAudioInVolume(_selection.Host);
+            _boardParam.AudioOutVolume = IPCWebModel.GetAudioOutVolume(_selection.Host);
 
             propertyGridBoard.Refresh();
             
@@ -549,14 +549,14 @@ namespace AutoConfigTool
 
 
 
-        private void buttonWriteBorad_Click(object sender, EventArgs e)
+        private void buttonWriteBoard_Click(object sender, EventArgs e)
         {
             // Credentials are set before the volume calls that use them.
             IPCWebModel.SetUserName(textBoxUser.Text);
             IPCWebModel.SetPassword(textBoxPassword.Text);
 
-            IPCWebModel.SetAudioInVolume(_selection.Host, _boarParam.AudioInVolume);
-            IPCWebModel.SetAudioOutVolume(_selection.Host, _boarParam.AudioOutVolume);
+            IPCWebModel.SetAudioInVolume(_selection.Host, _boardParam.AudioInVolume);
+            IPCWebModel.SetAudioOutVolume(_selection.Host, _boardParam.AudioOutVolume);
         }
         #endregion
 
@@ -568,17 +568,17 @@ namespace AutoConfigTool
         }
 
         
-        private void button1_Click(object sender, EventArgs e)
+        private void buttonTftpServer_Click(object sender, EventArgs e)
         {
             _tftpServer.RootPath = "D:";
             _tftpServer.EndPoint = new IPEndPoint(IPAddress.Parse(Settings.Default.TftpAddress), 69);
             _tftpServer.Start();
         }
 
-        private void button2_Click(object sender, EventArgs e)
+        private void buttonTelnetDownload_Click(object sender, EventArgs e)
         {
             // Each reply is sent only after its prompt arrives. The tftp fetch is given a wait of
-            // 10 instead of 3, and its output is shown in textBox2.
+            // 10 instead of 3, and its output is shown in textBoxTelnet.
             QVTelnet telnet = new QVTelnet(Settings.Default.TelnetAddress);
             var result = telnet.recvDataWaitWord("login:", 3);
             telnet.sendData("root");
@@ -589,7 +589,7 @@ namespace AutoConfigTool
             result = telnet.recvDataWaitWord("#", 3);
             telnet.sendData("tftp -g -r 1.png " + Settings.Default.TftpAddress);
             result = telnet.recvDataWaitWord("#", 10);
-            textBox2.Text = result;
+            textBoxTelnet.Text = result;
         }
 
         private void timerReadNet_Tick(object sender, EventArgs e)

@@ -170,7 +170,7 @@ namespace AutoConfigTool.Tests
             ParamView view = App.Show(App.Main.ParamView);
             Lab.Get<P2PParam>(view, "_p2pParam").P2P = "SCC";
             Lab.Call(view, "GenQRCode", "SCC0000009");
-            Assert.NotNull(Lab.Get<PictureBox>(view, "pictureBox1").Image);
+            Assert.NotNull(Lab.Get<PictureBox>(view, "pictureBoxQR").Image);
             // With no P2P ID set, no code is made.
             Lab.Call(view, "GenQRCode", (string)null);
 
@@ -190,10 +190,10 @@ namespace AutoConfigTool.Tests
         {
             ParamView view = App.Show(App.Main.ParamView);
             Lab.Get<DeviceSelectionModel>(view, "_selection").Host = "127.0.0.36";
-            BoardParam board = Lab.Get<BoardParam>(view, "_boarParam");
+            BoardParam board = Lab.Get<BoardParam>(view, "_boardParam");
             board.AudioInVolume = 5;
             board.AudioOutVolume = 9;
-            Lab.Call(view, "buttonWriteBorad_Click", null, EventArgs.Empty);
+            Lab.Call(view, "buttonWriteBoard_Click", null, EventArgs.Empty);
             // Read twice: a read that leaves its response open holds one of the two
             // connections a camera gets, so the second read's volume-out request times out.
             for (int read = 0; read < 2; read++)
@@ -247,16 +247,16 @@ namespace AutoConfigTool.Tests
             byte[] content = Enumerable.Range(0, 1300).Select(i => (byte)i).ToArray();
             File.WriteAllBytes(Path.Combine(Lab.Folder, "D:", "1.png"), content);
             ParamView view = App.Show(App.Main.ParamView);
-            Lab.Call(view, "button1_Click", null, EventArgs.Empty);
+            Lab.Call(view, "buttonTftpServer_Click", null, EventArgs.Empty);
             IPEndPoint server = new IPEndPoint(IPAddress.Parse("127.0.0.152"), 69);
             int error;
             Assert.Equal(content, tftpGet(server, "1.png", out error));
             Assert.Null(tftpGet(server, "none.png", out error));
             Assert.Equal(1, error);
 
-            Lab.Call(view, "button2_Click", null, EventArgs.Empty);
+            Lab.Call(view, "buttonTelnetDownload_Click", null, EventArgs.Empty);
             Assert.Contains("127.0.0.151 TELNET tftp -g -r 1.png 127.0.0.152", Lab.Log);
-            Assert.Contains("tftp -g -r 1.png 127.0.0.152", Lab.Get<TextBox>(view, "textBox2").Text);
+            Assert.Contains("tftp -g -r 1.png 127.0.0.152", Lab.Get<TextBox>(view, "textBoxTelnet").Text);
         }
 
         [AutoConfigTool.GlobalizedObject("AutoConfigTool.Properties.Resources")]
