@@ -195,7 +195,7 @@ namespace LordeTro.Control
             this.Controls.Add(this.dataGridView);
             this.Name = "DeviceList";
             this.Size = new System.Drawing.Size(710, 552);
-            this.Load += new System.EventHandler(this.DeviceListView_Load);
+            this.Load += new System.EventHandler(this.DeviceList_Load);
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView)).EndInit();
             this.contextMenuDev.ResumeLayout(false);
             this.ResumeLayout(false);

@@ -46,7 +46,7 @@ namespace LordeTro.Control
             InitializeComponent();
         }
 
-        private void DeviceListView_Load(object sender, EventArgs e)
+        private void DeviceList_Load(object sender, EventArgs e)
         {
             // The indexes follow the designer order; index 3 is the separator and 8 and 9 keep
             // their designer text, so reordering the menu means updating these.
@@ -294,9 +294,9 @@ namespace LordeTro.Control
                         // old value.
                         if (DateTime.TryParse(value, out start))
                         {
-                            TimeSpan delob = DateTime.Now - start;
+                            TimeSpan uptime = DateTime.Now - start;
                             // Uptime in hours with one decimal: 36 hours 30 minutes shows as 36.5.
-                            row.Cells["TotalHour"].Value = delob.TotalHours.ToString("f1");
+                            row.Cells["TotalHour"].Value = uptime.TotalHours.ToString("f1");
                         }
                     }
                     if (name == "var hardVersion")
