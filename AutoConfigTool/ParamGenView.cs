@@ -86,12 +86,12 @@ namespace AutoConfigTool
             // A count that is not a number generates nothing.
             if (!int.TryParse(this.textBoxCount.Text, out maxCount)) return;
 
-            string[] vendos = Model.P2PVendor.IDs.Keys.ToArray();
+            string[] ids = Model.P2PVendor.IDs.Keys.ToArray();
             // Index of the configured ID among the vendor keys, or -1 when it is not there.
             int iSelect = -1;
-            for (int i = 0; i < vendos.Count(); i++)
+            for (int i = 0; i < ids.Count(); i++)
             {
-                if (vendos[i] == _param.ID)
+                if (ids[i] == _param.ID)
                 {
                     iSelect = i;
                     break;
@@ -124,11 +124,11 @@ namespace AutoConfigTool
                 // Each item takes the next key after the match until the keys run out, and the
                 // remaining items keep "P2P_TRAN{}". With 5 keys, a match at index 3 and a count
                 // of 4, items 1 and 2 get keys 3 and 4.
-                if (iSelect >= 0 && iSelect < vendos.Count())
+                if (iSelect >= 0 && iSelect < ids.Count())
                 {
-                    string vendorName = vendos[iSelect++];
-                    string pwd = Model.P2PVendor.IDs[vendorName];
-                    item.P2PParam = string.Format("P2P_TRAN{{{0}}}P2P_ID{{{1}}}P2P_PWD{{{2}}}P2P_SERVER{{{3}}}P2P_EXTINFO{{{4}}}", _param.GetTranName(), vendorName, pwd, _param.Server, _param.ExtInfo);
+                    string id = ids[iSelect++];
+                    string pwd = Model.P2PVendor.IDs[id];
+                    item.P2PParam = string.Format("P2P_TRAN{{{0}}}P2P_ID{{{1}}}P2P_PWD{{{2}}}P2P_SERVER{{{3}}}P2P_EXTINFO{{{4}}}", _param.GetTranName(), id, pwd, _param.Server, _param.ExtInfo);
                 }
                 _params.Add(item);
             }

@@ -86,8 +86,8 @@ namespace AutoConfigTool
             foreach (DataRow record in this._dataTable.Rows)
             {
                 record["Status"] = "";
-                string sn = record["aszDevID"].ToString();
-                this._records[sn] = record;
+                string id = record["aszDevID"].ToString();
+                this._records[id] = record;
             }
             this.dataGridView.DataSource = this._dataTable;
         }
