@@ -25,44 +25,44 @@ namespace LordeTro.Model
       public static int DefaultParam(ref qv_login_param_t param)
       {
          Int32 len = Marshal.SizeOf(param);
-         IntPtr zero = Marshal.AllocHGlobal(len);
-         Marshal.StructureToPtr(param, zero, false);
-         int ret = qv_net_default_param(zero);
-         param = (qv_login_param_t)Marshal.PtrToStructure(zero, typeof(qv_login_param_t));
-         Marshal.FreeHGlobal(zero);
+         IntPtr ptrParam = Marshal.AllocHGlobal(len);
+         Marshal.StructureToPtr(param, ptrParam, false);
+         int ret = qv_net_default_param(ptrParam);
+         param = (qv_login_param_t)Marshal.PtrToStructure(ptrParam, typeof(qv_login_param_t));
+         Marshal.FreeHGlobal(ptrParam);
          return ret;
       }
       public static int Login(qv_login_param_t param, ref int handle)
       {
          Int32 len = Marshal.SizeOf(param);
-         IntPtr zero = Marshal.AllocHGlobal(len);
-         Marshal.StructureToPtr(param, zero, false);
+         IntPtr ptrParam = Marshal.AllocHGlobal(len);
+         Marshal.StructureToPtr(param, ptrParam, false);
          IntPtr ptrHandle = Marshal.AllocHGlobal(4);
-         int ret = qv_net_login(zero, ptrHandle);
+         int ret = qv_net_login(ptrParam, ptrHandle);
          handle = Marshal.ReadInt32(ptrHandle);
-         Marshal.FreeHGlobal(zero);
+         Marshal.FreeHGlobal(ptrParam);
          Marshal.FreeHGlobal(ptrHandle);
          return ret;
       }
       public static int StartStream(qv_stream_param_t param, ref int handle)
       {
          Int32 len = Marshal.SizeOf(param);
-         IntPtr zero = Marshal.AllocHGlobal(len);
-         Marshal.StructureToPtr(param, zero, false);
+         IntPtr ptrParam = Marshal.AllocHGlobal(len);
+         Marshal.StructureToPtr(param, ptrParam, false);
          IntPtr ptrHandle = Marshal.AllocHGlobal(4);
-         int ret = qv_net_start_stream(zero, ptrHandle);
+         int ret = qv_net_start_stream(ptrParam, ptrHandle);
          handle = Marshal.ReadInt32(ptrHandle);
-         Marshal.FreeHGlobal(zero);
+         Marshal.FreeHGlobal(ptrParam);
          Marshal.FreeHGlobal(ptrHandle);
          return ret;
       }
       public static IntPtr StartVideoStream(qv_video_stream_param_t param)
       {
          Int32 len = Marshal.SizeOf(param);
-         IntPtr zero = Marshal.AllocHGlobal(len);
-         Marshal.StructureToPtr(param, zero, false);
-         IntPtr ptrHandle = qv_net_start_video_stream(zero);
-         Marshal.FreeHGlobal(zero);
+         IntPtr ptrParam = Marshal.AllocHGlobal(len);
+         Marshal.StructureToPtr(param, ptrParam, false);
+         IntPtr ptrHandle = qv_net_start_video_stream(ptrParam);
+         Marshal.FreeHGlobal(ptrParam);
          return ptrHandle;
       }
 
