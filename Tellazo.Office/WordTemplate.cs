@@ -80,7 +80,7 @@ namespace Tellazo.Office
         ///合并文件
         /// </summary>
         /// <param name="fileName"></param>
-        public void Write(string fileName, string converName)
+        public void Write(string fileName, string coverName)
         {
             // Deleting first lets File.Copy overwrite; a failed delete is ignored, and the copy
             // then throws if the file still exists.
@@ -91,7 +91,7 @@ namespace Tellazo.Office
             catch (Exception)
             {
             }
-            File.Copy(converName, fileName);
+            File.Copy(coverName, fileName);
             using (WordprocessingDocument doc = WordprocessingDocument.Open(fileName, true))
             {
                 MainDocumentPart part = doc.MainDocumentPart;
