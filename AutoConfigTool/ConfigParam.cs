@@ -110,9 +110,8 @@ namespace AutoConfigTool
 
         public string GetTranName()
         {
-            // The cast to object makes this a plain reference check, so any == overload on
-            // P2PVendor is bypassed; with no vendor chosen yet it returns an empty string.
-            if ((object)_p2p_vendor != null)
+            // With no vendor chosen yet it returns an empty string.
+            if (_p2p_vendor != null)
             {
                 return _p2p_vendor.tran_name;
             }
